@@ -1,0 +1,10 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// Flag: the ride earns without tapping.
+/// </summary>
+[Game]
+public class AutomatedComponent : IComponent
+{
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+public static class DictionaryExtension
+{
+    /// <summary>
+    /// Overwrites an existing key instead of throwing like Add.
+    /// </summary>
+    public static void AddOrUpdate<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue value)
+    {
+        if (dict.ContainsKey(key))
+        {
+            dict[key] = value;
+        }
+        else
+        {
+            dict.Add(key, value);
+        }
+    }
+
+    /// <summary>
+    /// A missing key returns defaultValue and is not added.
+    /// </summary>
+    public static TValue Get<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue defaultValue)
+    {
+        if (dict.ContainsKey(key))
+        {
+            return dict[key];
+        }
+
+        return defaultValue;
+    }
+}

@@ -1,0 +1,10 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// Tag for permanent upgrades.
+/// </summary>
+[Config, Game]
+public class PermanentComponent : IComponent
+{
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+/// <summary>
+/// Empty, because the Player context defines no components.
+/// </summary>
+public sealed class PlayerEntity : Entity
+{
+}

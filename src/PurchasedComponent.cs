@@ -1,0 +1,10 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// Tag for bought upgrades.
+/// </summary>
+[Game]
+public class PurchasedComponent : IComponent
+{
+}

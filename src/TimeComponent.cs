@@ -1,0 +1,11 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// Per-frame time step read by the timer systems.
+/// </summary>
+[Game]
+public class TimeComponent : IComponent
+{
+    public float value;
+}

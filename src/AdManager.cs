@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BrataRen.Framework.Attributes;
-using BrataRen.Framework.Model;
 using BrataRen.Framework.Services.Advertising;
 using UnityEngine;
 using BrataRen.Framework.SceneAttach;

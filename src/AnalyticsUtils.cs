@@ -65,7 +65,7 @@ public static class AnalyticsUtils {
         GameServices.GetService<BrataRen.Framework.Services.Analytics.IAnalytics>().TrackEvent("econ_earn", parameters);
     }
 
-    public static void SendPrestigeEvent(string type, string diamonds, string goldGain, string offeredPerk1, string offeredPerk2, string selectedPerk) {
+    public static void SendPrestigeEvent(string type, string diamonds, string goldGain, string offeredPerk1 = "null", string offeredPerk2 = "null", string selectedPerk = "null") {
         Dictionary<string, string> parameters = new Dictionary<string, string>() {
             { "type", type },
             { "diamonds", diamonds },

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Code;
 using BrataRen.MenuSystem;
-using Code.Model;
-using Code.Model.Configs;
-using Code.Model.Player;
 using BrataRen.Tutorial;
 using UnityEngine;
 using UnityEngine.Events;

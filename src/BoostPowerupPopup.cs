@@ -1,12 +1,8 @@
 using BrataRen.MenuSystem;
-using Code.Plugins;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Code;
 using TMPro;
-using Code.Model;
-using Code.Model.Configs;
 
 /// <summary>
 /// Offers a timed income boost. Watching an ad increments a pending count, and claim activates that

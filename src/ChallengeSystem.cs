@@ -1,6 +1,5 @@
 using Entitas;
 using System.Collections.Generic;
-using GameServices;
 
 public class ChallengeSystem : ReactiveSystem<GameEntity>, ICleanupSystem {
     private IGroup<GameEntity> challengeGroup;

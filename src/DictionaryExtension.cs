@@ -29,4 +29,12 @@ public static class DictionaryExtension
 
         return defaultValue;
     }
+
+    /// <summary>
+    /// A missing currency reads as zero.
+    /// </summary>
+    public static Currency Get(this Dictionary<string, Currency> dict, string key)
+    {
+        return dict.Get(key, new Currency(0));
+    }
 }

@@ -73,7 +73,7 @@ public class GGTween : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IP
     /// Starts only the first entry whose id matches. If that entry starts no tween, onComplete runs
     /// immediately. If no id matches, it never runs.
     /// </summary>
-    public void Run(string id, Action onComplete)
+    public void Run(string id, Action onComplete = null)
     {
         if(tweenData == null)
         {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using BrataRen.MenuSystem;
-using BrataRen.Framework.Services.GameAdsSystem;
 using BrataRen.Framework.Services.StoreSystem;
 using System.Collections.Generic;
 

@@ -2,14 +2,6 @@ using Lean;
 using System.Collections.Generic;
 using System;
 
-public interface IInputController {
-    void OnFingerDown(LeanFinger finger);
-    void OnFingerDrag(LeanFinger finger);
-    void OnFingerUp(LeanFinger finger);
-    void Update();
-    void OnDestroy();
-}
-
 /// <summary>
 /// Wraps a controller that runs only when its predicate accepts the finger at touch-down.
 /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Assets.BrataRen.ReusableScripts.CommonUtils;
 
 using BrataRen.MenuSystem;
 

@@ -1,6 +1,5 @@
 using Lean;
 using Entitas;
-using BrataRen.AnalyticsHandler;
 using UnityEngine;
 using BrataRen.Tutorial;
 

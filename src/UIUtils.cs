@@ -36,7 +36,7 @@ public static class UIUtils
     /// <summary>
     /// Stores every popup field in UIBind before Present, so the popup reads them when it opens.
     /// </summary>
-    public static void ShowGenericPopup(string title, string text, string buttonText, Action onButtonClick, bool canClose = true)
+    public static void ShowGenericPopup(string title, string text, string buttonText = null, Action onButtonClick = null, bool canClose = true)
     {
         UIBind.Instance.Set("genericpopup_title", title);
         UIBind.Instance.Set("genericpopup_text", text);

@@ -1,5 +1,4 @@
 using Entitas;
-using BrataRen.AnalyticsHandler;
 using BrataRen.Tutorial;
 using UnityEngine;
 

@@ -1,10 +1,5 @@
 using System;
-using Code;
 using BrataRen.MenuSystem;
-using Code.Model;
-using Code.Model.Configs;
-using Code.Model.Player;
-using Code.Plugins;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,0 +1,9 @@
+namespace BrataRen.Framework.Services.AudioService
+{
+    public interface IAudio : IProvider
+    {
+        bool IsMuted();
+        void ToggleAudio();
+        void PlayEffect(string effect);
+    }
+}

@@ -1,0 +1,191 @@
+using System.Collections.Generic;
+using BrataRen.Framework.Services;
+using BrataRen.MenuSystem;
+using Entitas;
+using UnityEngine;
+
+namespace BrataRen.Tutorial
+{
+    /// <summary>
+    /// Runs the guided tutorial in the scene. Each event published on TutorialBus that is not done
+    /// waits its turn; its steps are shown on TutorialPopup one by one, PublishNextEvent moves on
+    /// after the player did the highlighted action, and the popup closes after the last event.
+    /// A step's target is "name" or "name/child/...": the first name is an entity id with a view
+    /// (a world object) or an active object under the MenuManager, each later name an active
+    /// object below the one before.
+    /// </summary>
+    public class TutorialController : MonoBehaviour
+    {
+        /// <summary>
+        /// World targets are highlighted by a box of this many world units around their position.
+        /// </summary>
+        const float WORLD_HIGHLIGHT_SIZE = 2.5f;
+
+        public static TutorialController Instance { get; private set; }
+
+        /// <summary>
+        /// Published events not done yet; the first one is running.
+        /// </summary>
+        private readonly List<string> queue = new List<string>();
+        private bool showPending;
+        private TutorialPopup popup;
+
+        private TutorialManager Manager => GameServices.TutorialManager;
+        private MenuManager Menus => Main.Instance.menuManager;
+
+        void Awake()
+        {
+            Instance = this;
+            TutorialBus.OnGameEvent += OnGameEvent;
+        }
+
+        void OnDestroy()
+        {
+            TutorialBus.OnGameEvent -= OnGameEvent;
+        }
+
+        void Update()
+        {
+            if (popup == null)
+            {
+                popup = Menus.GetComponentsInChildren<TutorialPopup>(true)[0];
+            }
+            // A popup still playing its close transition is shown again only once it is hidden,
+            // so the two transitions do not overlap.
+            bool isPresented = Menus.GetAllActivePopupTypes().Contains(typeof(TutorialPopup));
+            if (showPending && (isPresented || !popup.gameObject.activeSelf))
+            {
+                showPending = false;
+                // Presenting again also brings it above a popup the step opened, such as the
+                // ride purchase list.
+                Menus.Present<TutorialPopup>();
+            }
+        }
+
+        void OnGameEvent(string eventName)
+        {
+            if (Manager.IsEventDone(eventName) || queue.Contains(eventName))
+                return;
+            queue.Add(eventName);
+            if (queue.Count == 1)
+                StartNext();
+        }
+
+        void StartNext()
+        {
+            while (queue.Count > 0)
+            {
+                if (!Manager.IsEventDone(queue[0]) && Manager.StartEvent(queue[0]))
+                {
+                    showPending = true;
+                    return;
+                }
+                queue.RemoveAt(0);
+            }
+            showPending = false;
+            if (Menus.GetAllActivePopupTypes().Contains(typeof(TutorialPopup)))
+            {
+                Menus.Close<TutorialPopup>();
+            }
+        }
+
+        /// <summary>
+        /// Called after the player did what the step asked. Callers also call it when no step
+        /// waits; then it does nothing.
+        /// </summary>
+        public void PublishNextEvent()
+        {
+            if (Manager.GetCurrentTutorialStepData() == null)
+                return;
+            if (Manager.NextStep())
+            {
+                showPending = true;
+            }
+            else
+            {
+                queue.RemoveAt(0);
+                StartNext();
+            }
+        }
+
+        public bool IsTutorialPopupActive()
+        {
+            return Menus.GetPresentingPopup() is TutorialPopup;
+        }
+
+        public bool IsInsideHighlight(Vector2 screenPosition)
+        {
+            Rect rect;
+            return TryGetHighlight(out rect) && Contains(rect, screenPosition);
+        }
+
+        /// <summary>
+        /// The screen rect around the current step's target; false while no step runs or its
+        /// target is not on screen (then the tutorial blocks nothing).
+        /// </summary>
+        public bool TryGetHighlight(out Rect rect)
+        {
+            rect = new Rect();
+            StepData step = Manager.GetCurrentTutorialStepData();
+            GameObject target = step == null ? null : FindTarget(step.target);
+            if (target == null)
+                return false;
+
+            RectTransform rectTransform = target.transform as RectTransform;
+            if (rectTransform != null && target.GetComponentInParent<Canvas>() != null)
+            {
+                // UI: the canvas is screen space, so position is in pixels and the size is
+                // sizeDelta scaled, placed around the position by the pivot.
+                Vector2 size = new Vector2(rectTransform.sizeDelta.x * rectTransform.lossyScale.x, rectTransform.sizeDelta.y * rectTransform.lossyScale.y);
+                Vector2 position = rectTransform.position;
+                rect = new Rect(position.x - size.x * rectTransform.pivot.x, position.y - size.y * rectTransform.pivot.y, size.x, size.y);
+            }
+            else
+            {
+                Vector3 half = new Vector3(WORLD_HIGHLIGHT_SIZE / 2, WORLD_HIGHLIGHT_SIZE / 2, 0);
+                Vector3 min = Camera.main.WorldToScreenPoint(target.transform.position - half);
+                Vector3 max = Camera.main.WorldToScreenPoint(target.transform.position + half);
+                rect = new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
+            }
+            return true;
+        }
+
+        public static bool Contains(Rect rect, Vector2 point)
+        {
+            return point.x >= rect.x && point.x <= rect.x + rect.width && point.y >= rect.y && point.y <= rect.y + rect.height;
+        }
+
+        GameObject FindTarget(string path)
+        {
+            string[] names = path.Split('/');
+            GameObject found = null;
+            foreach (GameEntity entity in Contexts.sharedInstance.game.GetGroup(GameMatcher.AllOf(GameMatcher.Id, GameMatcher.View)))
+            {
+                if (entity.id.value == names[0] && entity.view.controller.gameObject.activeInHierarchy)
+                {
+                    found = entity.view.controller.gameObject;
+                    break;
+                }
+            }
+            if (found == null)
+            {
+                found = FindChild(Menus.gameObject, names[0]);
+            }
+            for (int i = 1; i < names.Length && found != null; i++)
+            {
+                found = FindChild(found, names[i]);
+            }
+            return found;
+        }
+
+        static GameObject FindChild(GameObject parent, string name)
+        {
+            foreach (Transform child in parent.GetComponentsInChildren<Transform>())
+            {
+                if (child.gameObject.activeInHierarchy && child.name == name)
+                    return child.gameObject;
+            }
+            return null;
+        }
+    }
+}

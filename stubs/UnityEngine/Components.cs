@@ -1,0 +1,223 @@
+// Stands in for the Unity engine (UnityEngine): the built-in components and assets the game touches
+// (Camera, 2D colliders and Physics2D point queries, Canvas, CanvasGroup, Animator, AudioSource,
+// ParticleSystem, Sprite, TextAsset, Mesh...), the attributes, and the Android bridge (calls do nothing).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public abstract class PropertyAttribute : Attribute { }
+    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    /// <summary>AddComponent adds these first (a RectTransform swaps in for the Transform).</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type[] types;
+        public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
+    }
+
+    public interface ISerializationCallbackReceiver { void OnBeforeSerialize(); void OnAfterDeserialize(); }
+    /// <summary>A UI object with such a component is hit by the UI raycast only where it answers true.</summary>
+    public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
+
+    public sealed class Sprite : Object { internal Sprite() { } }
+    public class Texture : Object { }
+    public sealed class AudioClip : Object { public float length => 0; }
+    public class TextAsset : Object
+    {
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
+        public byte[] bytes => Encoding.UTF8.GetBytes(text);
+        public override string ToString() => text;
+    }
+    public sealed class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+    }
+
+    /// <summary>Orthographic 2D camera: screen (pixels, origin bottom-left) maps onto the
+    /// 2*orthographicSize high view around the camera position.</summary>
+    public class Camera : Behaviour
+    {
+        static readonly List<Camera> all = new List<Camera>();
+        public Camera() { all.Add(this); }
+        [field: SerializeField] public bool orthographic { get; set; } = true;
+        [field: SerializeField] public float orthographicSize { get; set; } = 5f;
+        public float aspect => (float)Screen.width / Screen.height;
+
+        /// <summary>The enabled camera tagged MainCamera on an active object.</summary>
+        public static Camera main
+        {
+            get
+            {
+                all.RemoveAll(c => c.destroyed);
+                return all.FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
+            }
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            float h = orthographicSize, w = h * aspect;
+            return new Vector3(c.x + (p.x / Screen.width * 2f - 1f) * w, c.y + (p.y / Screen.height * 2f - 1f) * h, c.z + p.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            float h = orthographicSize, w = h * aspect;
+            return new Vector3(((p.x - c.x) / w + 1f) / 2f * Screen.width, ((p.y - c.y) / h + 1f) / 2f * Screen.height, p.z - c.z);
+        }
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        internal static readonly List<Collider2D> all = new List<Collider2D>();
+        protected Collider2D() { all.Add(this); }
+        [field: SerializeField] public Vector2 offset { get; set; }
+        internal Vector2 Center => (Vector2)transform.position + Vector2.Scale(offset, transform.lossyScale);
+        /// <summary>Whether the (unrotated) collider contains the world point.</summary>
+        public abstract bool OverlapPoint(Vector2 point);
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        [field: SerializeField] public float radius { get; set; } = 0.5f;
+        public override bool OverlapPoint(Vector2 point)
+        {
+            Vector3 s = transform.lossyScale;
+            float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
+            return (point - Center).sqrMagnitude <= r * r;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        [field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
+        public override bool OverlapPoint(Vector2 point)
+        {
+            Vector3 s = transform.lossyScale;
+            Vector2 d = point - Center;
+            return Mathf.Abs(d.x) <= size.x * Mathf.Abs(s.x) / 2f && Mathf.Abs(d.y) <= size.y * Mathf.Abs(s.y) / 2f;
+        }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
+        public Transform transform => collider ? collider.transform : null;
+    }
+
+    public static class Physics2D
+    {
+        /// <summary>A point query: every enabled collider on an active object containing origin.</summary>
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
+        {
+            return OverlapPointAll(origin).Select(c => new RaycastHit2D { collider = c, point = origin }).ToArray();
+        }
+        public static Collider2D[] OverlapPointAll(Vector2 point)
+        {
+            Collider2D.all.RemoveAll(c => c.destroyed);
+            return Collider2D.all.Where(c => c.isActiveAndEnabled && c.OverlapPoint(point)).ToArray();
+        }
+    }
+
+    public static class Physics { }
+    public struct RaycastHit { }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    /// <summary>Screen-space overlay canvas; a higher sortingOrder draws (and is hit) on top.</summary>
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour
+    {
+        [field: SerializeField] public RenderMode renderMode { get; set; }
+        [field: SerializeField] public int sortingOrder { get; set; }
+        [field: SerializeField] public bool overrideSorting { get; set; }
+        [field: SerializeField] public Camera worldCamera { get; set; }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        [field: SerializeField] public float alpha { get; set; } = 1f;
+        [field: SerializeField] public bool interactable { get; set; } = true;
+        [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
+        [field: SerializeField] public bool ignoreParentGroups { get; set; }
+    }
+
+    public sealed class CanvasRenderer : Component { }
+
+    /// <summary>Plays nothing; remembers the state last played.</summary>
+    public class Animator : Behaviour
+    {
+        public string lastPlayedState { get; private set; }
+        public void Play(string stateName) { lastPlayedState = stateName; }
+        public void Play(string stateName, int layer) { lastPlayedState = stateName; }
+    }
+
+    /// <summary>Plays nothing.</summary>
+    public class AudioSource : Behaviour
+    {
+        [field: SerializeField] public AudioClip clip { get; set; }
+        [field: SerializeField] public float volume { get; set; } = 1f;
+        [field: SerializeField] public bool mute { get; set; }
+        [field: SerializeField] public bool loop { get; set; }
+        public bool isPlaying => false;
+        public void Play() { }
+        public void Stop() { }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
+    /// <summary>Shows nothing.</summary>
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    /// <summary>No Android runtime here: calls return the default value.</summary>
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) => default(T);
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) => default(T);
+        public void Dispose() { }
+    }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
+
+    public static class WWW
+    {
+        public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
+    }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+        public string oldName { get; }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    public static class UnityWebRequest
+    {
+        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+    }
+}

@@ -191,17 +191,20 @@ namespace Entitas {
             return pool.Count > 0 ? (T)pool.Pop() : new T();
         }
 
-        /// <summary>Removes every component in ascending index order, then leaves the context.</summary>
+        /// <summary>Disables the entity (so no group takes it back), removes every component in ascending index order, then leaves the context.</summary>
         public void Destroy() {
             if (!_isEnabled) {
                 throw new EntitasException("Cannot destroy " + this + "!", "The entity was already destroyed.");
             }
+            _isEnabled = false;
             for (int i = 0; i < _components.Length; i++) {
                 if (_components[i] != null) {
-                    RemoveComponent(i);
+                    var previous = _components[i];
+                    _components[i] = null;
+                    onComponentChanged?.Invoke(this, i, previous, null);
+                    GetComponentPool(i).Push(previous);
                 }
             }
-            _isEnabled = false;
             onDestroy?.Invoke(this);
             onComponentChanged = null;
             onDestroy = null;

@@ -70,7 +70,7 @@ namespace Entitas {
         }
 
         public void HandleEntity(TEntity entity, int index, IComponent component) {
-            if (_matcher.Matches(entity)) {
+            if (entity.isEnabled && _matcher.Matches(entity)) {
                 if (Add(entity)) {
                     OnEntityAdded?.Invoke(this, entity, index, component);
                 }

@@ -54,7 +54,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var list = new List<T>();
@@ -70,7 +69,7 @@ namespace UnityEngine
     }
 
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 
     public sealed class GameObject : Object
     {
@@ -150,7 +149,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour mb) EngineHost.behaviours.Add(mb);
+            if (c is MonoBehaviour mb && !Serializer.IsEngineType(type)) EngineHost.behaviours.Add(mb);
             if (full) c.OnAdded();
             return c;
         }
@@ -176,7 +175,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { object c = GetComponent(typeof(T)); return c == null ? default(T) : (T)c; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         /// <summary>Searches this object and, depth first, its descendants; inactive descendants are
@@ -219,12 +217,10 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
 
         /// <summary>Called once when AddComponent creates the component (not for clones).</summary>
         internal virtual void OnAdded() { }
@@ -270,7 +266,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if ((object)routine != null) routine.done = true; }
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object

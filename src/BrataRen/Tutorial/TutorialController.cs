@@ -134,11 +134,12 @@ namespace BrataRen.Tutorial
             RectTransform rectTransform = target.transform as RectTransform;
             if (rectTransform != null && target.GetComponentInParent<Canvas>() != null)
             {
-                // UI: the canvas is screen space, so position is in pixels and the size is
-                // sizeDelta scaled, placed around the position by the pivot.
-                Vector2 size = new Vector2(rectTransform.sizeDelta.x * rectTransform.lossyScale.x, rectTransform.sizeDelta.y * rectTransform.lossyScale.y);
-                Vector2 position = rectTransform.position;
-                rect = new Rect(position.x - size.x * rectTransform.pivot.x, position.y - size.y * rectTransform.pivot.y, size.x, size.y);
+                // UI: the canvas is screen space, so the position is in pixels and the local rect
+                // only needs scaling.
+                Rect local = rectTransform.rect;
+                Vector3 scale = rectTransform.lossyScale;
+                Vector3 position = rectTransform.position;
+                rect = new Rect(position.x + local.x * scale.x, position.y + local.y * scale.y, local.width * scale.x, local.height * scale.y);
             }
             else
             {

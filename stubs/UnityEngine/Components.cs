@@ -161,7 +161,6 @@ namespace UnityEngine
     {
         public string lastPlayedState { get; private set; }
         public void Play(string stateName) { lastPlayedState = stateName; }
-        public void Play(string stateName, int layer) { lastPlayedState = stateName; }
     }
 
     /// <summary>Plays nothing.</summary>
@@ -170,12 +169,9 @@ namespace UnityEngine
         [field: SerializeField] public AudioClip clip { get; set; }
         [field: SerializeField] public float volume { get; set; } = 1f;
         [field: SerializeField] public bool mute { get; set; }
-        [field: SerializeField] public bool loop { get; set; }
-        public bool isPlaying => false;
         public void Play() { }
         public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     /// <summary>Shows nothing.</summary>
@@ -190,9 +186,7 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => default(T);
-        public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => default(T);
         public void Dispose() { }
     }

@@ -23,6 +23,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();  // in enabling order
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -46,6 +47,7 @@ namespace UnityEngine
             finally { quiet = false; }
             roots.Clear();
             behaviours.Clear();
+            startQueue.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
             resources.Clear();
@@ -53,17 +55,19 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
-        /// <summary>One frame of 1/60 s: Start (pending), Update, coroutines, LateUpdate, then the
-        /// objects destroyed during the frame.</summary>
+        /// <summary>One frame of 1/60 s: Start of the behaviours enabled since (in the order they were
+        /// enabled, including those enabled by a Start), Update, coroutines, LateUpdate, then the objects
+        /// destroyed during the frame.</summary>
         public static void Frame()
         {
             Time.Advance(FrameTime);
-            for (bool any = true; any;)
+            int n = 0;
+            for (; n < startQueue.Count; n++)
             {
-                any = false;
-                foreach (MonoBehaviour b in behaviours.ToList())
-                    if (b.live && !b.started && !b.destroyed) { b.started = true; any = true; Send(b, "Start"); }
+                MonoBehaviour b = startQueue[n];
+                if (b.live && !b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
             }
+            startQueue.RemoveRange(0, n);
             foreach (MonoBehaviour b in behaviours.ToList()) if (b.started && b.live && !b.destroyed) Send(b, "Update");
             RunCoroutines();
             foreach (MonoBehaviour b in behaviours.ToList()) if (b.started && b.live && !b.destroyed) Send(b, "LateUpdate");
@@ -364,7 +368,8 @@ namespace UnityEngine
         }
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
-            WriteIndented = true, NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
+            WriteIndented = true, NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping
         };
         static Store store;
         static Store S => store ?? (store = Load());

@@ -47,7 +47,6 @@ namespace UnityEngine
         {
             return (T)Cloner.Instantiate(original, parent, worldPositionStays);
         }
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false);
 
         /// <summary>Destroyed at the end of the current frame.</summary>
         public static void Destroy(Object obj) { EngineHost.QueueDestroy(obj); }
@@ -149,7 +148,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour mb && !Serializer.IsEngineType(type)) EngineHost.behaviours.Add(mb);
+            if (c is MonoBehaviour mb && !Serializer.IsEngineType(type)) { mb.tracked = true; EngineHost.behaviours.Add(mb); }
             if (full) c.OnAdded();
             return c;
         }
@@ -241,7 +240,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool live, started;
+        internal bool live, started, tracked;  // tracked: a game behaviour the player loop calls
 
         internal override void Sync()
         {
@@ -257,6 +256,7 @@ namespace UnityEngine
             bool should = awoken && enabled && active;
             if (should == live) return;
             live = should;
+            if (live && !started && tracked) EngineHost.startQueue.Add(this);
             if (!active) EngineHost.StopCoroutines(this, null);
             EngineHost.Send(this, should ? "OnEnable" : "OnDisable");
         }

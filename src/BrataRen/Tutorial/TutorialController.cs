@@ -9,7 +9,8 @@ namespace BrataRen.Tutorial
     /// <summary>
     /// Runs the guided tutorial in the scene. Each event published on TutorialBus that is not done
     /// waits its turn; its steps are shown on TutorialPopup one by one, PublishNextEvent moves on
-    /// after the player did the highlighted action, and the popup closes after the last event.
+    /// after the player did the highlighted action, and the popup closes after the event's last
+    /// step.
     /// A step's target is "name" or "name/child/...": the first name is an entity id with a view
     /// (a world object) or an active object under the MenuManager, each later name an active
     /// object below the one before.
@@ -50,6 +51,16 @@ namespace BrataRen.Tutorial
             {
                 popup = Menus.GetComponentsInChildren<TutorialPopup>(true)[0];
             }
+            // The next event waits while another popup is open (as the game's own triggers wait
+            // for no popup), so its overlay never locks that popup.
+            Menu top = Menus.GetPresentingPopup();
+            if (Manager.GetCurrentTutorialStepData() == null && queue.Count > 0 && (top == null || top == popup))
+            {
+                if (!Manager.IsEventDone(queue[0]) && Manager.StartEvent(queue[0]))
+                    showPending = true;
+                else
+                    queue.RemoveAt(0);
+            }
             // A popup still playing its close transition is shown again only once it is hidden,
             // so the two transitions do not overlap.
             bool isPresented = Menus.GetAllActivePopupTypes().Contains(typeof(TutorialPopup));
@@ -64,29 +75,8 @@ namespace BrataRen.Tutorial
 
         void OnGameEvent(string eventName)
         {
-            if (Manager.IsEventDone(eventName) || queue.Contains(eventName))
-                return;
-            queue.Add(eventName);
-            if (queue.Count == 1)
-                StartNext();
-        }
-
-        void StartNext()
-        {
-            while (queue.Count > 0)
-            {
-                if (!Manager.IsEventDone(queue[0]) && Manager.StartEvent(queue[0]))
-                {
-                    showPending = true;
-                    return;
-                }
-                queue.RemoveAt(0);
-            }
-            showPending = false;
-            if (Menus.GetAllActivePopupTypes().Contains(typeof(TutorialPopup)))
-            {
-                Menus.Close<TutorialPopup>();
-            }
+            if (!Manager.IsEventDone(eventName) && !queue.Contains(eventName))
+                queue.Add(eventName);
         }
 
         /// <summary>
@@ -100,11 +90,13 @@ namespace BrataRen.Tutorial
             if (Manager.NextStep())
             {
                 showPending = true;
+                return;
             }
-            else
+            queue.RemoveAt(0);
+            showPending = false;
+            if (Menus.GetAllActivePopupTypes().Contains(typeof(TutorialPopup)))
             {
-                queue.RemoveAt(0);
-                StartNext();
+                Menus.Close<TutorialPopup>();
             }
         }
 
@@ -116,7 +108,7 @@ namespace BrataRen.Tutorial
         public bool IsInsideHighlight(Vector2 screenPosition)
         {
             Rect rect;
-            return TryGetHighlight(out rect) && Contains(rect, screenPosition);
+            return TryGetHighlight(out rect) && rect.Contains(screenPosition);
         }
 
         /// <summary>
@@ -149,11 +141,6 @@ namespace BrataRen.Tutorial
                 rect = new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
             }
             return true;
-        }
-
-        public static bool Contains(Rect rect, Vector2 point)
-        {
-            return point.x >= rect.x && point.x <= rect.x + rect.width && point.y >= rect.y && point.y <= rect.y + rect.height;
         }
 
         GameObject FindTarget(string path)

@@ -12,7 +12,7 @@ namespace BrataRen.Tutorial
         public bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
         {
             Rect rect;
-            return TutorialController.Instance.TryGetHighlight(out rect) && !TutorialController.Contains(rect, screenPoint);
+            return TutorialController.Instance.TryGetHighlight(out rect) && !rect.Contains(screenPoint);
         }
     }
 }

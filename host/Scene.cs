@@ -116,6 +116,7 @@ public static class Scene
 					hud.PrestigeButtonContainer.AddComponent<Animator>();
 					hud.BoostSprites = new Sprite[2];
 					hud.FastForwardSprites = new Sprite[2];
+					Nest(hud, "BoosterPackContainer", "BoosterPackButton", "BoosterPackBg");  // the offer button shows only while an offer runs
 					break;
 				case FastForwardPopup fastForward:
 					Set(fastForward, "fastForwardSprites", new Sprite[2]);
@@ -130,11 +131,18 @@ public static class Scene
 					mainMenu.sound.gameObject.AddComponent<ToggleButton>();
 					UI("icon", mainMenu.sound.transform, Vector2.zero).AddComponent<Image>();
 					break;
+				case TutorialMenu howToPlay:
+					Set(howToPlay, "tutorials", new Sprite[3]);  // the how-to-play pages
+					break;
 				case AttractionPurchasePopup purchase:
 					Replace(purchase, "attractionListItemPrefab", Item<AttractionItemUIController>("AttractionItem"));
 					break;
 				case GlobalUpgradePopup upgrades:
 					Replace(upgrades, "globalUpgradeItemPrefab", Item<GlobalUpgradeItemUIController>("GlobalUpgradeItem"));
+					// The daily block shows its offer buttons or its countdown, never both.
+					Nest(upgrades, "DailyUpgradeButtonContainer", "DailyUpgradeBuyButton", "DailyUpgradeRewardedButton", "DailyUpgradePriceText");
+					Nest(upgrades, "DailyUpgradeRewardedButton", "DailyRewardedInfoContainer", "DailyRewardedLoadingContainer");
+					Nest(upgrades, "DailyUpgradeRemainingContainer", "DailyUpgradeRemainingText");
 					break;
 				case PickPerkPopup perks:
 					var perk = Item<PerkUIController>("Perk");
@@ -144,11 +152,22 @@ public static class Scene
 				case ShopPopup shop:
 					Replace(shop.list, "prefab", Item<ShopItem>("ShopItem"));
 					break;
+				case RemoveAdsMenu removeAds:  // the result overlays are tapped away and start hidden
+					foreach (var go in new[] { removeAds.successContainer, removeAds.failedContainer })
+						go.AddComponent<Button>();
+					foreach (var go in new[] { removeAds.loadingContainer, removeAds.successContainer, removeAds.failedContainer })
+						go.SetActive(false);
+					break;
 				case BoosterPackPopup pack:
 					Replace(Get(pack, "list"), "prefab", Item<BoosterPackItem>("BoosterPackItem"));
 					break;
 				case ChallengesPopup challenges:
-					Replace(Get(challenges, "list"), "prefab", Item<ChallengeItem>("ChallengeItem"));
+					var challenge = Item<ChallengeItem>("ChallengeItem").GetComponent<ChallengeItem>();
+					// A ready challenge shows progress, claim and remove; a coming one its countdown and the ad that brings it now.
+					Nest(challenge, "readyContainer", "claimButton", "rewardText", "progressionText", "progressionImage", "removeButton");
+					Nest(challenge, "timerContainer", "timerText", "rewardedButton");
+					Nest(challenge, "rewardedButton", "rewardedText", "loadingContainer");
+					Replace(Get(challenges, "list"), "prefab", challenge.gameObject);
 					break;
 			}
 		}
@@ -199,6 +218,11 @@ public static class Scene
 			"currentAtttendantImage", "currentAttendantName", "currentAttendantInfo");
 		((GameObject)Get(panelController, "automateButtonsContainer")).SetActive(false);
 		((GameObject)Get(panelController, "attendantUpgradeContainer")).SetActive(false);
+		// The panel's parts sit apart (world units from the panel, which is below the ride), so a
+		// tutorial highlight around one of them leaves the others outside.
+		foreach (var (name, x, y) in new[] { ("incomeBoostButton", -1.3f, 0f), ("periodBoostButton", 1.3f, 0f),
+			("automateButton", 2.6f, 1.8f), ("automateButtonsContainer", 0f, 3.6f), ("attendantUpgradeContainer", 0f, 3.6f) })
+			(Get(panelController, name) is GameObject go ? go.transform : ((Component)Get(panelController, name)).transform).localPosition = new Vector3(x, y, 0);
 		Buttons(panel);
 		var ride = Template("Ride", false);
 		ride.AddComponent<CircleCollider2D>().radius = 1.5f;

@@ -41,7 +41,8 @@ public class GlobalUpgradePopup : Menu
         DailyUpgradeBuyButton.onClick.AddListener(OnClickDailyUpgradeBuyButton);
         DailyUpgradeRewardedButton.onClick.AddListener(OnClickDailyUpgradeRewardedButton);
 
-        CreateList();
+        // OnBeforeAppear of the first open has already built the rows; rebuild them, not add four more.
+        UpdateUI();
 
         UIBind.Instance.Bind("currency.gold", UpdateUIWithGold);
     }

@@ -280,7 +280,7 @@ public static class PlayerUtils
     }
 
     /// <summary>
-    /// Uses up one stored boost. A running boost has its timer multiplied by val, while a new one
+    /// Uses up one stored boost. A running boost is extended by val seconds, while a new one
     /// takes its multiplier and duration from config.
     /// </summary>
     public static void ActivateBoostPowerup(float val)
@@ -289,7 +289,7 @@ public static class PlayerUtils
         context.activateBoostPowerup.value -= 1;
         if (context.hasBoostPowerup)
         {
-            context.boostPowerup.timer *= val;
+            context.boostPowerup.timer += val;
         }
         else
         {

@@ -43,6 +43,8 @@ namespace UnityEngine
                 // OnDestroy handlers may make new objects: those go too.
                 for (int pass = 0; roots.Count > 0 && pass < 10; pass++)
                     foreach (GameObject g in roots.ToList()) DestroyNow(g);
+                // OnDestroy handlers may also move objects under a parent already gone: those go too.
+                foreach (MonoBehaviour b in behaviours.ToList()) if (!b.destroyed) DestroyNow(b.gameObject);
             }
             finally { quiet = false; }
             roots.Clear();

@@ -23,15 +23,22 @@ namespace BrataRen.Framework.Services
         public string stepId;
         public string text;
         public string target;
+        /// <summary>
+        /// The step's action lasts (a purchase), so after a restart the event goes on from the
+        /// step after it. Other steps only open a panel, which a restart closes, so they come again.
+        /// </summary>
+        public bool kept;
     }
 
     /// <summary>
     /// Tutorial progress. Done events are kept under DBKeys.TUTORIAL_COMPLETED (comma separated),
     /// the last published event under DBKeys.TUTORIAL_INDEX as its index in Data/tutorial, so a new
-    /// install starts with the first event there. The running event and step live here too.
+    /// install starts with the first event there. The running event and step live here too; the
+    /// step after a kept one is stored under STEP_KEY + the event's name.
     /// </summary>
     public class TutorialManager : IProvider
     {
+        const string STEP_KEY = "tutorialstep_";
         private List<TutorialEventData> events;
         private List<string> doneEvents;
         private TutorialEventData currentEvent;
@@ -87,12 +94,12 @@ namespace BrataRen.Framework.Services
         }
 
         /// <summary>
-        /// Starts the event at its first step; false for an event without steps.
+        /// Starts the event at its first step not kept yet; false for an event without steps.
         /// </summary>
         public bool StartEvent(string eventName)
         {
             currentEvent = events.FirstOrDefault(e => e.name == eventName && e.steps.Count > 0);
-            stepIndex = 0;
+            stepIndex = GameServices.DB.GetInt(STEP_KEY + eventName, 0);
             return currentEvent != null;
         }
 
@@ -102,6 +109,8 @@ namespace BrataRen.Framework.Services
         public bool NextStep()
         {
             AnalyticsUtils.SendTutorialEvent(GetCurrentTutorialStepData().stepId, "Step" + (stepIndex + 1), currentEvent.name);
+            if (GetCurrentTutorialStepData().kept)
+                ((IWDataStore)GameServices.DB).SetInt(STEP_KEY + currentEvent.name, stepIndex + 1, true);
             stepIndex++;
             if (stepIndex < currentEvent.steps.Count)
                 return true;

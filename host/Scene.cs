@@ -123,6 +123,10 @@ public static class Scene
 					break;
 				case AttendantWheelPopup wheel:
 					Set(wheel, "wheelItemSprites", new Sprite[2]);
+					// The result and its buttons show only once the wheel stops.
+					Nest(wheel, "infoContainer", "attendantId", "boostInfo");
+					Nest(wheel, "rewardedButton", "rewardedContainer", "rewardedLoading");
+					Nest(wheel, "buttonContainer", "okButton", "rewardedButton");
 					var second = wheel.transform.GetChild(1).gameObject;  // blocks input while its ad plays
 					if (second.GetComponent<CanvasGroup>() == null)
 						second.AddComponent<CanvasGroup>();

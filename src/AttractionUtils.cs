@@ -11,7 +11,7 @@ using UnityEngine;
 public static class AttractionUtils
 {
     /// <summary>
-    /// Only attendant ids "attendant2" and "attandant6" scale this cost, and the check is by exact
+    /// Only attendant ids "attendant2" and "attendant6" scale this cost, and the check is by exact
     /// string, so the spelling must match the config id.
     /// </summary>
     public static double GetIncomeUpgradeCostOfEntity(GameEntity entity)
@@ -19,7 +19,7 @@ public static class AttractionUtils
         var cost = GetIncomeUpgradeCost(entity.id.value, entity.incomeLevel.value);
         if (!entity.hasAttendant) return cost;
 
-        if (entity.attendant.id.Equals("attendant2") || entity.attendant.id.Equals("attandant6"))
+        if (entity.attendant.id.Equals("attendant2") || entity.attendant.id.Equals("attendant6"))
         {
             cost *= entity.attendant.effectValue;
         }
@@ -40,14 +40,14 @@ public static class AttractionUtils
     }
 
     /// <summary>
-    /// The cost is scaled only for "attendant3" and "attandant6", by exact string match.
+    /// The cost is scaled only for "attendant3" and "attendant6", by exact string match.
     /// </summary>
     public static double GetPeriodUpgradeCostOfEntity(GameEntity entity)
     {
         var cost = GetPeriodUpgradeCost(entity.id.value, entity.periodLevel.value);
         if (!entity.hasAttendant) return cost;
 
-        if (entity.attendant.id.Equals("attendant3") || entity.attendant.id.Equals("attandant6"))
+        if (entity.attendant.id.Equals("attendant3") || entity.attendant.id.Equals("attendant6"))
         {
             cost *= entity.attendant.effectValue;
         }

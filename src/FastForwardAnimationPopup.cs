@@ -3,8 +3,8 @@ using TMPro;
 using BrataRen.MenuSystem;
 
 /// <summary>
-/// Shows the time left on the running fast forward, computed as the configured duration minus the
-/// elapsed timer.
+/// Shows the time left on the running fast forward: its timer, which FastForwardSystem counts down
+/// from the configured duration.
 /// </summary>
 public class FastForwardAnimationPopup : Menu {
     public TextMeshProUGUI countdownText;
@@ -14,7 +14,7 @@ public class FastForwardAnimationPopup : Menu {
 
         ConfigEntity config = ConfigManager.GetConfigEntity("fastForward");
         // Example: a duration of 600 with 150 elapsed shows 450.
-        float timer = config.powerUpConfig.duration - context.fastForward.timer;
+        float timer = context.fastForward.timer;
         countdownText.text = UIUtils.FormatTime(timer);
     }
 }

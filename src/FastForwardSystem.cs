@@ -27,7 +27,7 @@ public class FastForwardSystem : IExecuteSystem {
                 }
                 // Once the boost ends the cooldown starts, and the entity is destroyed after the
                 // cooldown runs out, which allows the next use.
-                if (entity.fastForward.timer < 0) {
+                if (entity.fastForward.timer <= 0) {
                     Time.timeScale = 1;
                     entity.fastForward.cooldown = powerUpConfig.powerUpConfig.cooldown;
                 Main.Instance.menuManager.Present<BrataRen.MenuSystem.InGameMenu>(false);        }

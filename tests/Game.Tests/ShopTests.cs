@@ -169,7 +169,7 @@ public class ShopTests : IDisposable
 		var c = Open();
 		UIUtils.ShowGenericPopup("Info", "Transactions in progress...", null, null, false);
 		c.Run("wait 0.5");
-		Assert.DoesNotContain("GenericPopup/button", c.Show());
+		Assert.DoesNotContain("[GenericPopup/", c.Show());  // no way to close it
 		UIUtils.ShowGenericPopup("Something went wrong", "Video failed to load.", "Okay");
 		c.Run("wait 0.5");
 		var show = c.Show();

@@ -103,22 +103,8 @@ public class GenerateChallengeSystem : IInitializeSystem, IExecuteSystem
         if (candidates.Count == 0)
             return false;
 
-        int roll = UnityEngine.Random.Range(0, candidates.Sum(c => generator.challengeChances[c.id.value]));
-        int index = 0;
-        for (; index < candidates.Count - 1; index++)
-        {
-            roll -= generator.challengeChances[candidates[index].id.value];
-            if (roll < 0)
-                break;
-        }
+        int index = RandomGenerateUtils.Pick(candidates, generator.challengeChances);
         var picked = candidates[index];
-        // As with perks: every candidate grows by its delta, the picked one goes back to its base.
-        foreach (var candidate in candidates)
-        {
-            generator.challengeChances[candidate.id.value] += candidate.randomGenerate.chanceDelta;
-        }
-        generator.challengeChances[picked.id.value] = picked.randomGenerate.baseChance;
-
         CreateChallenge(picked, candidateRides[index]);
         UIBind.Instance.Set("challenge_progression", null);
         return true;

@@ -74,21 +74,7 @@ public class GenerateDailyUpgradeSystem : IInitializeSystem, IExecuteSystem
         if (candidates.Count == 0)
             return;
 
-        int roll = UnityEngine.Random.Range(0, candidates.Sum(c => generator.upgradeChances[c.id.value]));
-        int index = 0;
-        for (; index < candidates.Count - 1; index++)
-        {
-            roll -= generator.upgradeChances[candidates[index].id.value];
-            if (roll < 0)
-                break;
-        }
-        var config = candidates[index];
-        // As with perks: every candidate grows by its delta, the picked one goes back to its base.
-        foreach (var candidate in candidates)
-        {
-            generator.upgradeChances[candidate.id.value] += candidate.randomGenerate.chanceDelta;
-        }
-        generator.upgradeChances[config.id.value] = config.randomGenerate.baseChance;
+        var config = candidates[RandomGenerateUtils.Pick(candidates, generator.upgradeChances)];
 
         // The config timer is the active duration; activation only sets isActive, so it is set
         // here. No GlobalUpgrade, Purchased or Permanent flag: this is not a global upgrade.

@@ -129,13 +129,9 @@ public class Commands
 	{
 		var hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(new PointerEventData(EventSystem.current) { position = ScreenPoint(button.transform, owner) }, hits);
-		foreach (var hit in hits)
-		{
-			if (owner != null && (hit.gameObject.transform == owner || hit.gameObject.transform.IsChildOf(owner)))
-				return null;
-			return Path(hit.gameObject.transform, null);
-		}
-		return null;
+		if (hits.Count == 0 || owner != null && hits[0].gameObject.transform.IsChildOf(owner))
+			return null;
+		return Path(hits[0].gameObject.transform, null);
 	}
 
 	/// <summary>UI under the canvas is placed in screen pixels; world objects go through the camera.</summary>

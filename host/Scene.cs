@@ -183,7 +183,7 @@ public static class Scene
 		int count = Math.Max(6, Contexts.sharedInstance.config.GetGroup(ConfigMatcher.AttendantConfig).count - 1);
 		var items = new WheelItem[count];
 		for (int i = 0; i < count; i++)
-			items[i] = UI("WheelItem", (Transform)((GameObject)Get(wheel, "wheelContainer")).transform, Vector2.zero).AddComponent<WheelItem>();
+			items[i] = UI("WheelItem", Of(wheel, "wheelContainer"), Vector2.zero).AddComponent<WheelItem>();
 		Set(wheel, "wheelItems", items);
 	}
 
@@ -204,11 +204,8 @@ public static class Scene
 		var panel = Template("RideUI", false);
 		var panelController = panel.AddComponent<AttractionWorldUIController>();
 		foreach (var name in new[] { "topContainer", "incomeBoostButton", "periodBoostButton", "automateButton" })
-		{
-			var value = Get(panelController, name);
-			Pulse(value as GameObject ?? ((Component)value).gameObject);
-		}
-		UI("animator", ((GameObject)Get(panelController, "automateDisabledGO")).transform, Vector2.zero).AddComponent<Animator>();
+			Pulse(Of(panelController, name).gameObject);
+		UI("animator", Of(panelController, "automateDisabledGO"), Vector2.zero).AddComponent<Animator>();
 		((Button)Get(panelController, "automateButton")).gameObject.AddComponent<CanvasGroup>();  // locked while its ad loads
 		// The popups of the automate button hold their buttons and start hidden.
 		Nest(panelController, "automateButton", "automateDisabledGO", "automateEnabledGO");
@@ -226,7 +223,7 @@ public static class Scene
 		// tutorial highlight around one of them leaves the others outside.
 		foreach (var (name, x, y) in new[] { ("incomeBoostButton", -1.3f, 0f), ("periodBoostButton", 1.3f, 0f),
 			("automateButton", 2.6f, 1.8f), ("automateButtonsContainer", 0f, 3.6f), ("attendantUpgradeContainer", 0f, 3.6f) })
-			(Get(panelController, name) is GameObject go ? go.transform : ((Component)Get(panelController, name)).transform).localPosition = new Vector3(x, y, 0);
+			Of(panelController, name).localPosition = new Vector3(x, y, 0);
 		Buttons(panel);
 		var ride = Template("Ride", false);
 		ride.AddComponent<CircleCollider2D>().radius = 1.5f;
@@ -246,10 +243,12 @@ public static class Scene
 	/// <summary>Puts the objects of the named fields under the object of the parent field.</summary>
 	static void Nest(object owner, string parent, params string[] children)
 	{
-		Transform Of(string name) => Get(owner, name) is GameObject go ? go.transform : ((Component)Get(owner, name)).transform;
 		foreach (var child in children)
-			Of(child).SetParent(Of(parent), false);
+			Of(owner, child).SetParent(Of(owner, parent), false);
 	}
+
+	/// <summary>The transform of the named GameObject or Component field.</summary>
+	static Transform Of(object owner, string name) => Get(owner, name) is GameObject go ? go.transform : ((Component)Get(owner, name)).transform;
 
 	static FloatingImageData Flight(GameObject manager, string id, float y)
 	{

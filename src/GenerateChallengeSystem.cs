@@ -17,7 +17,6 @@ public class GenerateChallengeSystem : IInitializeSystem, IExecuteSystem
 
     private GameContext context;
     private IGroup<GameEntity> newChallengeGroup;
-    private IGroup<GameEntity> challengeGroup;
     private ConfigEntity[] configs;
 
     public GenerateChallengeSystem(Contexts contexts)
@@ -28,27 +27,15 @@ public class GenerateChallengeSystem : IInitializeSystem, IExecuteSystem
     public void Initialize()
     {
         newChallengeGroup = context.GetGroup(GameMatcher.AllOf(GameMatcher.NewChallenge, GameMatcher.Time).NoneOf(GameMatcher.Destroy));
-        challengeGroup = context.GetGroup(GameMatcher.AllOf(GameMatcher.Challenge).NoneOf(GameMatcher.Destroy));
         configs = Contexts.sharedInstance.config.GetGroup(ConfigMatcher.ChallengeConfig).GetEntities();
 
         if (!context.hasChallengeGenerator)
         {
             context.SetChallengeGenerator(new Dictionary<string, int>(), new Dictionary<string, int>(), true);
         }
-        // ChallengeSystem and CompleteChallengeSystem index these by id without checking, so every
-        // configured id gets an entry, also in saves made before the id existed.
+        // ChallengeSystem and CompleteChallengeSystem index these by id.
         var generator = context.challengeGenerator;
-        foreach (var config in configs)
-        {
-            if (!generator.completedChallenges.ContainsKey(config.id.value))
-            {
-                generator.completedChallenges[config.id.value] = 0;
-            }
-            if (!generator.challengeChances.ContainsKey(config.id.value))
-            {
-                generator.challengeChances[config.id.value] = config.randomGenerate.baseChance;
-            }
-        }
+        RandomGenerateUtils.AddMissing(configs, generator.completedChallenges, generator.challengeChances);
 
         if (generator.isFirstTime)
         {
@@ -78,7 +65,6 @@ public class GenerateChallengeSystem : IInitializeSystem, IExecuteSystem
 
     bool Generate()
     {
-        var generator = context.challengeGenerator;
         var candidates = new List<ConfigEntity>();
         var candidateRides = new List<string>();
         foreach (var config in configs)
@@ -103,9 +89,8 @@ public class GenerateChallengeSystem : IInitializeSystem, IExecuteSystem
         if (candidates.Count == 0)
             return false;
 
-        int index = RandomGenerateUtils.Pick(candidates, generator.challengeChances);
-        var picked = candidates[index];
-        CreateChallenge(picked, candidateRides[index]);
+        int index = RandomGenerateUtils.Pick(candidates, context.challengeGenerator.challengeChances);
+        CreateChallenge(candidates[index], candidateRides[index]);
         UIBind.Instance.Set("challenge_progression", null);
         return true;
     }
@@ -140,7 +125,7 @@ public class GenerateChallengeSystem : IInitializeSystem, IExecuteSystem
 
     bool IsActive(string key)
     {
-        return challengeGroup.GetEntities().Any(c => c.challengeTriggerKey.value == key);
+        return ChallengeUtils.GetChallenges().Any(c => c.challengeTriggerKey.value == key);
     }
 
     /// <summary>

@@ -27,7 +27,7 @@ public class GenerateCurrencySystem : IInitializeSystem, IExecuteSystem
         foreach (GameEntity entity in rideGroup.GetEntities())
         {
             Dictionary<string, Currency> currencies = entity.currencyStorage.currencies;
-            double stored = currencies.ContainsKey("gold") ? currencies["gold"].value : 0;
+            double stored = currencies.Get("gold").value;
             float period = entity.period.value;
 
             if (entity.isAutomated)

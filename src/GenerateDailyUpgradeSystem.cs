@@ -24,20 +24,9 @@ public class GenerateDailyUpgradeSystem : IInitializeSystem, IExecuteSystem
         {
             context.SetDailyUpgradeGenerator(new Dictionary<string, int>(), new Dictionary<string, int>());
         }
-        // GlobalUpgradePopup counts purchases by id without checking, so every configured id gets
-        // an entry, also in saves made before the id existed.
+        // GlobalUpgradePopup counts purchases by id.
         var generator = context.dailyUpgradeGenerator;
-        foreach (var config in configs)
-        {
-            if (!generator.boughtUpgrades.ContainsKey(config.id.value))
-            {
-                generator.boughtUpgrades[config.id.value] = 0;
-            }
-            if (!generator.upgradeChances.ContainsKey(config.id.value))
-            {
-                generator.upgradeChances[config.id.value] = config.randomGenerate.baseChance;
-            }
-        }
+        RandomGenerateUtils.AddMissing(configs, generator.boughtUpgrades, generator.upgradeChances);
     }
 
     public void Execute()
@@ -67,14 +56,13 @@ public class GenerateDailyUpgradeSystem : IInitializeSystem, IExecuteSystem
 
     void Generate()
     {
-        var generator = context.dailyUpgradeGenerator;
         var built = context.GetGroup(GameMatcher.AllOf(GameMatcher.SlotItem, GameMatcher.GenerateCurrency)).GetEntities();
         // A ride income upgrade needs a built ride to apply to.
         var candidates = configs.Where(c => !c.hasRideIncomeIncrease || built.Length > 0).ToList();
         if (candidates.Count == 0)
             return;
 
-        var config = candidates[RandomGenerateUtils.Pick(candidates, generator.upgradeChances)];
+        var config = candidates[RandomGenerateUtils.Pick(candidates, context.dailyUpgradeGenerator.upgradeChances)];
 
         // The config timer is the active duration; activation only sets isActive, so it is set
         // here. No GlobalUpgrade, Purchased or Permanent flag: this is not a global upgrade.

@@ -49,8 +49,7 @@ public class ObjectPool
     /// </summary>
     public GameObject GetObject(string key)
     {
-        if (!resourcePaths.ContainsKey(key))
-            RegisterObject(key, key, 0);
+        RegisterObject(key, key, 0);
         var pool = pools[key];
         while (pool.Count > 0)
         {
@@ -66,8 +65,7 @@ public class ObjectPool
         string key = go.GetComponent<PooledObjectMonoExtension>().GetKey();
         go.SetActive(false);
         go.transform.SetParent(parent, false);
-        if (!pools.ContainsKey(key))
-            RegisterObject(key, key, 0);
+        RegisterObject(key, key, 0);
         pools[key].Enqueue(go);
     }
 

@@ -24,4 +24,17 @@ public static class RandomGenerateUtils
         chances[candidates[index].id.value] = candidates[index].randomGenerate.baseChance;
         return index;
     }
+
+    /// <summary>
+    /// Gives every configured id a count of 0 and its base chance, also in saves made before the
+    /// id existed, as the callers index both by id without checking.
+    /// </summary>
+    public static void AddMissing(ConfigEntity[] configs, Dictionary<string, int> counts, Dictionary<string, int> chances)
+    {
+        foreach (var config in configs)
+        {
+            counts.TryAdd(config.id.value, 0);
+            chances.TryAdd(config.id.value, config.randomGenerate.baseChance);
+        }
+    }
 }

@@ -5,7 +5,6 @@ namespace Entitas {
 
     public interface ICollector {
         int count { get; }
-        void Activate();
         void Deactivate();
         void ClearCollectedEntities();
     }
@@ -27,16 +26,6 @@ namespace Entitas {
         public Collector(IGroup<TEntity>[] groups, GroupEvent[] groupEvents) {
             _groups = groups;
             _groupEvents = groupEvents;
-            Activate();
-        }
-
-        public HashSet<TEntity> collectedEntities { get { return _collectedEntities; } }
-        public int count { get { return _collectedEntities.Count; } }
-
-        public void Activate() {
-            if (_active) {
-                return;
-            }
             _active = true;
             for (int i = 0; i < _groups.Length; i++) {
                 if (_groupEvents[i] != GroupEvent.Removed) {
@@ -47,6 +36,9 @@ namespace Entitas {
                 }
             }
         }
+
+        public HashSet<TEntity> collectedEntities { get { return _collectedEntities; } }
+        public int count { get { return _collectedEntities.Count; } }
 
         /// <summary>Stops collecting and releases what was collected.</summary>
         public void Deactivate() {

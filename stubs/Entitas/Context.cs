@@ -5,18 +5,11 @@ using System.Collections.Generic;
 namespace Entitas {
 
     public interface IContext {
-        int count { get; }
         ContextInfo contextInfo { get; }
-        Stack<IComponent>[] componentPools { get; }
-
-        void DestroyAllEntities();
-        void ClearComponentPools();
-        void Reset();
     }
 
     public interface IContext<TEntity> : IContext where TEntity : class, IEntity {
         TEntity CreateEntity();
-        TEntity[] GetEntities();
         IGroup<TEntity> GetGroup(IMatcher<TEntity> matcher);
     }
 
@@ -50,9 +43,7 @@ namespace Entitas {
             _groupsForIndex = new List<Group<TEntity>>[totalComponents];
         }
 
-        public int count { get { return _entities.Count; } }
         public ContextInfo contextInfo { get { return _contextInfo; } }
-        public Stack<IComponent>[] componentPools { get { return _componentPools; } }
 
         public TEntity CreateEntity() {
             var entity = new TEntity();

@@ -28,7 +28,6 @@ namespace Entitas {
 
     /// <summary>Retain counting: who holds on to an entity.</summary>
     public interface IAERC {
-        int retainCount { get; }
         void Retain(object owner);
         void Release(object owner);
     }
@@ -41,8 +40,6 @@ namespace Entitas {
         public SafeAERC(IEntity entity) {
             _entity = entity;
         }
-
-        public int retainCount { get { return _owners.Count; } }
 
         public void Retain(object owner) {
             if (!_owners.Add(owner)) {
@@ -58,20 +55,10 @@ namespace Entitas {
     }
 
     public interface IEntity : IAERC {
-        int creationIndex { get; }
         bool isEnabled { get; }
-        ContextInfo contextInfo { get; }
 
         void AddComponent(int index, IComponent component);
-        void RemoveComponent(int index);
-        void ReplaceComponent(int index, IComponent component);
-        IComponent GetComponent(int index);
-        IComponent[] GetComponents();
-        int[] GetComponentIndices();
         bool HasComponent(int index);
-        Stack<IComponent> GetComponentPool(int index);
-        T CreateComponent<T>(int index) where T : new();
-        void Destroy();
     }
 
     /// <summary>
@@ -102,7 +89,6 @@ namespace Entitas {
         public int creationIndex { get { return _creationIndex; } }
         public bool isEnabled { get { return _isEnabled; } }
         public ContextInfo contextInfo { get { return _contextInfo; } }
-        public int retainCount { get { return _aerc.retainCount; } }
 
         public void Retain(object owner) {
             _aerc.Retain(owner);

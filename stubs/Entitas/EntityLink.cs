@@ -6,17 +6,14 @@ namespace Entitas.Unity {
     /// <summary>Component that ties a view GameObject to its entity, retaining the entity while linked.</summary>
     public class EntityLink : MonoBehaviour {
         IEntity _entity;
-        IContext _context;
 
         public IEntity entity { get { return _entity; } }
-        public IContext context { get { return _context; } }
 
         public void Link(IEntity entity, IContext context) {
             if (_entity != null) {
                 throw new EntitasException("EntityLink is already linked to " + _entity + "!", "Please call gameObject.Unlink() first.");
             }
             _entity = entity;
-            _context = context;
             _entity.Retain(this);
         }
 
@@ -26,7 +23,6 @@ namespace Entitas.Unity {
             }
             _entity.Release(this);
             _entity = null;
-            _context = null;
         }
     }
 

@@ -13,13 +13,10 @@ namespace Entitas {
     }
 
     public interface IAnyOfMatcher<TEntity> : INoneOfMatcher<TEntity> where TEntity : class, IEntity {
-        INoneOfMatcher<TEntity> NoneOf(params int[] indices);
         INoneOfMatcher<TEntity> NoneOf(params IMatcher<TEntity>[] matchers);
     }
 
     public interface IAllOfMatcher<TEntity> : IAnyOfMatcher<TEntity> where TEntity : class, IEntity {
-        IAnyOfMatcher<TEntity> AnyOf(params int[] indices);
-        IAnyOfMatcher<TEntity> AnyOf(params IMatcher<TEntity>[] matchers);
     }
 
     /// <summary>
@@ -61,17 +58,6 @@ namespace Entitas {
             var matcher = (Matcher<TEntity>)AnyOf(IndicesOf(matchers));
             matcher.componentNames = NamesOf(matchers);
             return matcher;
-        }
-
-        IAnyOfMatcher<TEntity> IAllOfMatcher<TEntity>.AnyOf(params int[] indices) {
-            _anyOfIndices = Merge(indices);
-            _indices = null;
-            return this;
-        }
-
-        IAnyOfMatcher<TEntity> IAllOfMatcher<TEntity>.AnyOf(params IMatcher<TEntity>[] matchers) {
-            componentNames = componentNames ?? NamesOf(matchers);
-            return ((IAllOfMatcher<TEntity>)this).AnyOf(IndicesOf(matchers));
         }
 
         public INoneOfMatcher<TEntity> NoneOf(params int[] indices) {

@@ -20,8 +20,6 @@ public static class AdsSdk {
     public static readonly List<string> shown = new List<string>();
     /// <summary>Ad unit of the banner on screen, or null.</summary>
     public static string banner;
-    public static bool bannerOnTop;
-    public static bool testMode;
 
     static IAdsSdkListener listener;
     static readonly HashSet<string> loaded = new HashSet<string>();
@@ -30,7 +28,6 @@ public static class AdsSdk {
 
     /// <summary>Starts the SDK afresh: nothing loaded, shown or pending.</summary>
     public static void Initialize(bool isTestMode, IAdsSdkListener sdkListener) {
-        testMode = isTestMode;
         listener = sdkListener;
         shown.Clear();
         loaded.Clear();
@@ -59,7 +56,6 @@ public static class AdsSdk {
 
     public static void ShowBanner(string adUnitId, bool onTop) {
         banner = adUnitId;
-        bannerOnTop = onTop;
         shown.Add(adUnitId);
     }
 

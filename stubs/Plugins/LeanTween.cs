@@ -4,14 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType {
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-    easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-    easeInCirc, easeOutCirc, easeInOutCirc, easeInBounce, easeOutBounce, easeInOutBounce,
-    easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic,
-    easeSpring, easeShake, punch, once, clamp, pingPong, animationCurve
-}
+public enum LeanTweenType { linear, easeInOutQuad, easeOutCubic, easeOutBack }
 
 /// <summary>One running tween: values are Vector3s (single values use x), read by get at start and written by set.</summary>
 public class LTDescr {
@@ -59,32 +52,13 @@ public class LTDescr {
     }
 
     static float Ease(LeanTweenType type, float t) {
-        string n = type.ToString();
-        if (!n.StartsWith("ease")) return t;
-        Func<float, float> f;
-        switch (n.Replace("easeInOut", "").Replace("easeIn", "").Replace("easeOut", "")) {
-            case "Quad": f = x => x * x; break;
-            case "Cubic": f = x => x * x * x; break;
-            case "Quart": f = x => x * x * x * x; break;
-            case "Quint": f = x => x * x * x * x * x; break;
-            case "Sine": f = x => 1f - (float)Math.Cos(x * Math.PI / 2); break;
-            case "Expo": f = x => x == 0f ? 0f : (float)Math.Pow(2, 10 * x - 10); break;
-            case "Circ": f = x => 1f - (float)Math.Sqrt(1 - x * x); break;
-            case "Back": f = x => x * x * (2.70158f * x - 1.70158f); break;
-            case "Elastic": f = x => x == 0f || x == 1f ? x : -(float)(Math.Pow(2, 10 * x - 10) * Math.Sin((10 * x - 10.75) * 2 * Math.PI / 3)); break;
-            case "Bounce": f = x => {
-                x = 1f - x;
-                float b = x < 1 / 2.75f ? 7.5625f * x * x
-                    : x < 2 / 2.75f ? 7.5625f * (x -= 1.5f / 2.75f) * x + 0.75f
-                    : x < 2.5f / 2.75f ? 7.5625f * (x -= 2.25f / 2.75f) * x + 0.9375f
-                    : 7.5625f * (x -= 2.625f / 2.75f) * x + 0.984375f;
-                return 1f - b;
-            }; break;
-            default: return t; // easeSpring, easeShake: played linear
+        float u = 1f - t;
+        switch (type) {
+            case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
+            case LeanTweenType.easeOutCubic: return 1f - u * u * u;
+            case LeanTweenType.easeOutBack: return 1f - u * u * (2.70158f * u - 1.70158f);
+            default: return t;
         }
-        if (n.StartsWith("easeInOut")) return t < 0.5f ? f(2 * t) / 2 : 1f - f(2 - 2 * t) / 2;
-        if (n.StartsWith("easeIn")) return f(t);
-        return 1f - f(1f - t);
     }
 }
 

@@ -5,39 +5,32 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text;
 
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public abstract class PropertyAttribute : Attribute { }
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    public sealed class CreateAssetMenuAttribute : Attribute { }
     /// <summary>AddComponent adds these first (a RectTransform swaps in for the Transform).</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         internal readonly Type[] types;
         public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
     }
 
-    public interface ISerializationCallbackReceiver { void OnBeforeSerialize(); void OnAfterDeserialize(); }
+    public interface ISerializationCallbackReceiver { }
     /// <summary>A UI object with such a component is hit by the UI raycast only where it answers true.</summary>
     public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
 
     public sealed class Sprite : Object { internal Sprite() { } }
-    public class Texture : Object { }
-    public sealed class AudioClip : Object { public float length => 0; }
+    public sealed class AudioClip : Object { }
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
     public sealed class Mesh : Object
@@ -114,7 +107,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
     }
 
     public static class Physics2D
@@ -134,52 +126,35 @@ namespace UnityEngine
     public static class Physics { }
     public struct RaycastHit { }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    /// <summary>Screen-space overlay canvas; a higher sortingOrder draws (and is hit) on top.</summary>
+    /// <summary>Screen-space overlay canvas.</summary>
     [RequireComponent(typeof(RectTransform))]
-    public class Canvas : Behaviour
-    {
-        [field: SerializeField] public RenderMode renderMode { get; set; }
-        [field: SerializeField] public int sortingOrder { get; set; }
-        [field: SerializeField] public bool overrideSorting { get; set; }
-        [field: SerializeField] public Camera worldCamera { get; set; }
-    }
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Behaviour
     {
         [field: SerializeField] public float alpha { get; set; } = 1f;
         [field: SerializeField] public bool interactable { get; set; } = true;
         [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
-        [field: SerializeField] public bool ignoreParentGroups { get; set; }
     }
 
     public sealed class CanvasRenderer : Component { }
 
-    /// <summary>Plays nothing; remembers the state last played.</summary>
+    /// <summary>Plays nothing.</summary>
     public class Animator : Behaviour
     {
-        public string lastPlayedState { get; private set; }
-        public void Play(string stateName) { lastPlayedState = stateName; }
+        public void Play(string stateName) { }
     }
 
     /// <summary>Plays nothing.</summary>
     public class AudioSource : Behaviour
     {
-        [field: SerializeField] public AudioClip clip { get; set; }
-        [field: SerializeField] public float volume { get; set; } = 1f;
-        [field: SerializeField] public bool mute { get; set; }
-        public void Play() { }
-        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 
     /// <summary>Shows nothing.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     /// <summary>No Android runtime here: calls return the default value.</summary>
@@ -198,20 +173,7 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-        public string oldName { get; }
-    }
-}
+// The game `using`s these two namespaces but takes nothing from them.
+namespace UnityEngine.Serialization { public sealed class FormerlySerializedAsAttribute : Attribute { } }
 
-namespace UnityEngine.Networking
-{
-    public static class UnityWebRequest
-    {
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
-    }
-}
+namespace UnityEngine.Networking { public static class UnityWebRequest { } }

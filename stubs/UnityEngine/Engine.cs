@@ -155,17 +155,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines)
-                if (c.owner == owner && (routine == null || c.routine == routine)) c.done = true;
+            foreach (Coroutine c in coroutines) if (c.owner == owner) c.done = true;
         }
 
         static void Step(Coroutine c)
@@ -252,7 +251,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal Coroutine waitFor;
         internal float resumeAt;
@@ -325,7 +323,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>What the host registered for the path; else a text asset from ResourcesDirectory,
         /// a blank sprite, or a blank placeholder prefab / scriptable object (kept for the path).</summary>
@@ -337,7 +334,7 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(found)) return found;
                 if (found is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
             }
-            if (type == typeof(TextAsset) || type == typeof(Object))
+            if (type == typeof(TextAsset))
             {
                 foreach (string ext in new[] { ".json", ".txt", ".bytes" })
                 {
@@ -396,7 +393,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out string v) ? v : defaultValue;
         public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
         public static void DeleteKey(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
-        public static void DeleteAll() { store = new Store(); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -406,8 +402,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum NetworkReachability { ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => instanceId;
         public override int GetHashCode() => instanceId;
         public override bool Equals(object other)
         {
@@ -41,17 +40,11 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays);
-        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original); }
 
         /// <summary>Destroyed at the end of the current frame.</summary>
         public static void Destroy(Object obj) { EngineHost.QueueDestroy(obj); }
         public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target) { }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
@@ -68,7 +61,7 @@ namespace UnityEngine
     }
 
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
     public sealed class GameObject : Object
     {
@@ -76,7 +69,6 @@ namespace UnityEngine
         internal bool m_Active = true, isAsset;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         /// <summary>A GameObject given any UI component gets a RectTransform.</summary>
         public GameObject(string name, params Type[] components) : this(name, components.Any(Cloner.IsUI), true)
@@ -96,7 +88,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
         public bool CompareTag(string tag) => m_Tag == tag;
-        public int layer { get; set; }
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => !destroyed && ActiveChain && !transform.root.gameObject.isAsset;
 
@@ -211,10 +202,8 @@ namespace UnityEngine
         internal bool awoken;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
@@ -257,15 +246,13 @@ namespace UnityEngine
             if (should == live) return;
             live = should;
             if (live && !started && tracked) EngineHost.startQueue.Add(this);
-            if (!active) EngineHost.StopCoroutines(this, null);
+            if (!active) EngineHost.StopCoroutines(this);
             EngineHost.Send(this, should ? "OnEnable" : "OnDisable");
         }
 
         /// <summary>Runs the routine now up to its first yield, then from the player loop.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if ((object)routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
     }
 
     public class ScriptableObject : Object
@@ -282,8 +269,6 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parent_;
@@ -295,7 +280,6 @@ namespace UnityEngine
         internal void CopyPose(Transform o) { m_Position = o.m_Position; m_Rotation = o.m_Rotation; m_Scale = o.m_Scale; }
 
         public Vector3 localPosition { get { return m_Position; } set { m_Position = value; } }
-        public Quaternion localRotation { get { return m_Rotation; } set { m_Rotation = value; } }
         public Vector3 localScale { get { return m_Scale; } set { m_Scale = value; } }
         public Vector3 localEulerAngles { get { return m_Rotation.eulerAngles; } set { m_Rotation = Quaternion.Euler(value); } }
 
@@ -325,17 +309,12 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
+        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 
         public Transform parent { get { return parent_; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while ((object)t.parent_ != null) t = t.parent_; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => (object)parent_ == null ? EngineHost.roots.IndexOf(gameObject) : parent_.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if ((object)parent_ == null) return;
@@ -345,17 +324,6 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t.parent_) if (t == p) return true; return false; }
-        /// <summary>A direct child by name, or a descendant by path "a/b".</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.FirstOrDefault(c => c.gameObject.name == part);
-                if ((object)t == null) return null;
-            }
-            return t;
-        }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) { SetParent(p, true); }

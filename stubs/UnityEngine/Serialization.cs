@@ -96,7 +96,7 @@ namespace UnityEngine
         static Type Concrete(Type t)
         {
             if (t == typeof(GameObject)) return typeof(GameObject);
-            if (t == typeof(UI.Graphic) || t == typeof(UI.MaskableGraphic)) return typeof(UI.Image);
+            if (t == typeof(UI.Graphic)) return typeof(UI.Image);
             if (t == typeof(UI.Selectable)) return typeof(UI.Button);
             if (t == typeof(TMPro.TMP_Text)) return typeof(TMPro.TextMeshProUGUI);
             if (t == typeof(Collider2D)) return typeof(BoxCollider2D);
@@ -112,7 +112,7 @@ namespace UnityEngine
             return t.GetCustomAttributes(typeof(RequireComponent), true).Cast<RequireComponent>().Any(r => r.types.Contains(typeof(RectTransform)));
         }
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Instantiate(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is ScriptableObject so)
@@ -132,17 +132,8 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
             root.name = src.name + "(Clone)";
             Transform rt = root.transform, st = src.transform;
-            if ((object)parent == null)
-            {
-                EngineHost.roots.Add(root);
-                if ((object)st.parent_ != null) { rt.position = st.position; rt.rotation = st.rotation; rt.localScale = st.lossyScale; }
-            }
-            else
-            {
-                rt.parent_ = parent;
-                parent.children.Add(rt);
-                if (worldPositionStays) { rt.position = st.position; rt.rotation = st.rotation; }
-            }
+            EngineHost.roots.Add(root);
+            if ((object)st.parent_ != null) { rt.position = st.position; rt.rotation = st.rotation; rt.localScale = st.lossyScale; }
             foreach (Object o in map.Values)
                 if (o is Component c && !(c is Transform)) Serializer.Fill(c, null, 0);
             if (root.activeInHierarchy) EngineHost.Propagate(root);
@@ -153,7 +144,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, src.transform is RectTransform, false)
             {
-                m_Active = src.m_Active, tag = src.tag, layer = src.layer
+                m_Active = src.m_Active, tag = src.tag
             };
             map[src] = go;
             map[src.transform] = go.transform;

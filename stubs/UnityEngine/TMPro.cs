@@ -11,8 +11,7 @@ namespace TMPro
 {
     public enum TextAlignmentOptions
     {
-        TopLeft = 257, Top = 258, TopRight = 260, Left = 513, Center = 514, Right = 516,
-        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028
+        TopLeft = 257, Center = 514
     }
 
     public class TMP_Asset : ScriptableObject { }
@@ -50,22 +49,20 @@ namespace TMPro
     public struct TMP_MeshInfo
     {
         public Mesh mesh;
-        public int vertexCount;
         public Vector3[] vertices;
     }
 
     public class TMP_TextInfo
     {
         public TMP_Text textComponent;
-        public int characterCount, lineCount, materialCount;
+        public int characterCount, lineCount;
         public TMP_CharacterInfo[] characterInfo = new TMP_CharacterInfo[0];
         public TMP_LineInfo[] lineInfo = new TMP_LineInfo[0];
         public TMP_MeshInfo[] meshInfo = new TMP_MeshInfo[0];
-        public TMP_TextInfo() { }
         public TMP_TextInfo(TMP_Text textComponent) { this.textComponent = textComponent; }
     }
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [SerializeField] string m_text = "";
         TMP_TextInfo m_textInfo;
@@ -88,7 +85,6 @@ namespace TMPro
         [field: SerializeField] public float fontSizeMax { get; set; } = 72f;
         [field: SerializeField] public bool richText { get; set; } = true;
         [field: SerializeField] public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
-        public void SetText(string sourceText) { text = sourceText; }
 
         public TMP_TextInfo textInfo
         {
@@ -102,8 +98,6 @@ namespace TMPro
             TMPro_EventManager.ON_TEXT_CHANGED(this);
         }
         public void UpdateGeometry(Mesh mesh, int index) { }
-        public void UpdateVertexData() { }
-        public string GetParsedText() => new string(Parse().ToArray());
 
         /// <summary>The characters shown: the text without its rich-text tags.</summary>
         IEnumerable<char> Parse()
@@ -162,11 +156,9 @@ namespace TMPro
             ti.characterInfo = info;
             ti.lineCount = lines.Count;
             ti.lineInfo = lines.ToArray();
-            ti.materialCount = 1;
-            ti.meshInfo = new[] { new TMP_MeshInfo { mesh = new Mesh { vertices = vertices }, vertexCount = vertices.Length, vertices = vertices } };
+            ti.meshInfo = new[] { new TMP_MeshInfo { mesh = new Mesh { vertices = vertices }, vertices = vertices } };
         }
     }
 
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 }

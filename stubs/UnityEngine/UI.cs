@@ -10,33 +10,16 @@ using UnityEngine.Events;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    [Serializable]
-    public abstract class UnityEventBase
-    {
-        public abstract void RemoveAllListeners();
-    }
 
     /// <summary>Listeners added at run time; they are not copied by Instantiate.</summary>
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         [NonSerialized] readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
+        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction c in calls.ToList()) c(); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        [NonSerialized] readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToList()) c(arg0); }
     }
 }
 
@@ -45,20 +28,11 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
     }
 
@@ -67,7 +41,6 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject { get; set; }
         public int index;
         public Vector2 screenPosition;
-        public bool isValid => gameObject != null;
         public override string ToString() => gameObject ? gameObject.name : "(none)";
     }
 
@@ -93,33 +66,32 @@ namespace UnityEngine.EventSystems
         internal override void OnAdded() { if (!current_) current_ = this; }
 
         /// <summary>Every active UI object under a Canvas whose screen rect holds the point and that
-        /// carries an enabled Graphic with raycastTarget, top-most first (higher canvas sortingOrder,
-        /// then later in draw order); a parent CanvasGroup with blocksRaycasts false, or an
-        /// ICanvasRaycastFilter on the object answering false, leaves it out.</summary>
+        /// carries an enabled Graphic with raycastTarget, top-most (later in draw order) first; a parent
+        /// CanvasGroup with blocksRaycasts false, or an ICanvasRaycastFilter on the object answering
+        /// false, leaves it out.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            var hits = new List<(int order, int draw, GameObject go)>();
-            int draw = 0;
-            foreach (GameObject root in EngineHost.RootObjects) Walk(root, null, false, eventData.position, hits, ref draw);
-            foreach (var h in hits.OrderByDescending(h => h.order).ThenByDescending(h => h.draw))
-                raycastResults.Add(new RaycastResult { gameObject = h.go, index = raycastResults.Count, screenPosition = eventData.position });
+            var hits = new List<GameObject>();
+            foreach (GameObject root in EngineHost.RootObjects) Walk(root, null, false, eventData.position, hits);
+            hits.Reverse();
+            foreach (GameObject go in hits)
+                raycastResults.Add(new RaycastResult { gameObject = go, index = raycastResults.Count, screenPosition = eventData.position });
         }
 
-        static void Walk(GameObject go, Canvas canvas, bool blocked, Vector2 p, List<(int, int, GameObject)> hits, ref int draw)
+        static void Walk(GameObject go, Canvas canvas, bool blocked, Vector2 p, List<GameObject> hits)
         {
             if (!go.activeSelf || go.destroyed) return;
-            draw++;
             Canvas own = go.GetComponent<Canvas>();
-            if (own && own.enabled && (!canvas || own.overrideSorting)) canvas = own;
+            if (own && own.enabled && !canvas) canvas = own;
             foreach (CanvasGroup g in go.GetComponents<CanvasGroup>())
-                if (g.enabled) blocked = (blocked && !g.ignoreParentGroups) || !g.blocksRaycasts;
+                if (g.enabled) blocked = blocked || !g.blocksRaycasts;
             if (canvas && !blocked && go.transform is RectTransform rt
                 && go.GetComponents<UI.Graphic>().Any(gr => gr.enabled && gr.raycastTarget)
                 && rt.ScreenRect().Contains(p)
                 && go.GetComponents<ICanvasRaycastFilter>().All(f => !(f is Behaviour b) || !b.enabled || f.IsRaycastLocationValid(p, null)))
-                hits.Add((canvas.sortingOrder, draw, go));
-            foreach (Transform child in go.transform.children.ToList()) Walk(child.gameObject, canvas, blocked, p, hits, ref draw);
+                hits.Add(go);
+            foreach (Transform child in go.transform.children.ToList()) Walk(child.gameObject, canvas, blocked, p, hits);
         }
     }
 }
@@ -131,28 +103,21 @@ namespace UnityEngine.UI
     {
         [field: SerializeField] public virtual Color color { get; set; } = Color.white;
         [field: SerializeField] public virtual bool raycastTarget { get; set; } = true;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        [field: SerializeField] public bool maskable { get; set; } = true;
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] float m_FillAmount = 1f;
         [field: SerializeField] public Sprite sprite { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
-        [field: SerializeField] public Texture texture { get; set; }
         [field: SerializeField] public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [field: SerializeField] public virtual string text { get; set; } = "";
     }
@@ -160,14 +125,13 @@ namespace UnityEngine.UI
     /// <summary>A UI control. Created by AddComponent it gets an Image as its target graphic (as
     /// Unity's menu-made controls have). Pressed between pointer down and up.</summary>
     [RequireComponent(typeof(RectTransform))]
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
-        bool isPointerDown, isPointerInside;
+        bool isPointerDown;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
         public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 
         internal override void OnAdded()
@@ -175,57 +139,39 @@ namespace UnityEngine.UI
             if (!m_TargetGraphic) m_TargetGraphic = GetComponent<Graphic>() ?? gameObject.AddComponent<Image>();
         }
 
-        /// <summary>False when this or a parent CanvasGroup (up to one ignoring its parents) is not interactable.</summary>
+        /// <summary>False when this or a parent CanvasGroup is not interactable.</summary>
         public virtual bool IsInteractable()
         {
             if (!m_Interactable) return false;
             for (Transform t = transform; t; t = t.parent)
                 foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
                     if (g.enabled && !g.interactable) return false;
-                    if (g.enabled && g.ignoreParentGroups) return true;
-                }
             return true;
         }
-        protected bool IsPressed() => IsActive() && isPointerDown && isPointerInside;
+        protected bool IsPressed() => IsActive() && isPointerDown;
 
-        public virtual void OnPointerDown(PointerEventData eventData) { isPointerDown = true; isPointerInside = true; }
+        public virtual void OnPointerDown(PointerEventData eventData) { isPointerDown = true; }
         public virtual void OnPointerUp(PointerEventData eventData) { isPointerDown = false; }
-        public virtual void OnPointerEnter(PointerEventData eventData) { isPointerInside = true; }
-        public virtual void OnPointerExit(PointerEventData eventData) { isPointerInside = false; }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        /// <summary>A click on an active, interactable button invokes onClick.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable()) m_OnClick.Invoke();
-        }
     }
 
     [RequireComponent(typeof(RectTransform))]
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        [field: SerializeField] public ScaleMode uiScaleMode { get; set; } = ScaleMode.ScaleWithScreenSize;
         /// <summary>The game is laid out for a 1080x1920 portrait screen.</summary>
         [field: SerializeField] public Vector2 referenceResolution { get; set; } = new Vector2(1080, 1920);
-        [field: SerializeField] public float matchWidthOrHeight { get; set; }
     }
 
+    /// <summary>Lays nothing out.</summary>
     [RequireComponent(typeof(RectTransform))]
-    public abstract class LayoutGroup : UIBehaviour
+    public class VerticalLayoutGroup : UIBehaviour
     {
-        public virtual void SetLayoutVertical() { }
+        public void SetLayoutVertical() { }
     }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        [field: SerializeField] public float spacing { get; set; }
-    }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 }

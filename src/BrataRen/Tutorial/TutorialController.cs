@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BrataRen.Framework.Services;
 using BrataRen.MenuSystem;
 using Entitas;
@@ -146,19 +147,9 @@ namespace BrataRen.Tutorial
         GameObject FindTarget(string path)
         {
             string[] names = path.Split('/');
-            GameObject found = null;
-            foreach (GameEntity entity in Contexts.sharedInstance.game.GetGroup(GameMatcher.AllOf(GameMatcher.Id, GameMatcher.View)))
-            {
-                if (entity.id.value == names[0] && entity.view.controller.gameObject.activeInHierarchy)
-                {
-                    found = entity.view.controller.gameObject;
-                    break;
-                }
-            }
-            if (found == null)
-            {
-                found = FindChild(Menus.gameObject, names[0]);
-            }
+            GameEntity entity = Contexts.sharedInstance.game.GetGroup(GameMatcher.AllOf(GameMatcher.Id, GameMatcher.View)).GetEntities()
+                .FirstOrDefault(e => e.id.value == names[0] && e.view.controller.gameObject.activeInHierarchy);
+            GameObject found = entity != null ? entity.view.controller.gameObject : FindChild(Menus.gameObject, names[0]);
             for (int i = 1; i < names.Length && found != null; i++)
             {
                 found = FindChild(found, names[i]);
@@ -168,12 +159,8 @@ namespace BrataRen.Tutorial
 
         static GameObject FindChild(GameObject parent, string name)
         {
-            foreach (Transform child in parent.GetComponentsInChildren<Transform>())
-            {
-                if (child.gameObject.activeInHierarchy && child.name == name)
-                    return child.gameObject;
-            }
-            return null;
+            Transform child = parent.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == name);
+            return child == null ? null : child.gameObject;
         }
     }
 }

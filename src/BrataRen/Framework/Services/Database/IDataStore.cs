@@ -8,8 +8,6 @@ namespace BrataRen.Framework.Services.Database
         bool HasKey(string key);
         int GetInt(string key, int defaultValue = 0);
         bool GetBool(string key, bool defaultValue = false);
-        float GetFloat(string key, float defaultValue = 0f);
-        long GetLong(string key, long defaultValue = 0);
         string GetString(string key, string defaultValue = null);
     }
 }

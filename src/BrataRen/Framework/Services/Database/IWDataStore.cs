@@ -8,10 +8,6 @@ namespace BrataRen.Framework.Services.Database
     {
         void SetInt(string key, int value, bool save);
         void SetBool(string key, bool value, bool save);
-        void SetFloat(string key, float value, bool save);
-        void SetLong(string key, long value, bool save);
         void SetString(string key, string value, bool save);
-        void DeleteKey(string key, bool save);
-        void Save();
     }
 }

@@ -27,24 +27,13 @@ namespace BrataRen.Framework.Services.Database
 
         public bool GetBool(string key, bool defaultValue = false) { var b = Holding(key); return b != null ? b.GetBool(key, defaultValue) : defaultValue; }
 
-        public float GetFloat(string key, float defaultValue = 0f) { var b = Holding(key); return b != null ? b.GetFloat(key, defaultValue) : defaultValue; }
-
-        public long GetLong(string key, long defaultValue = 0) { var b = Holding(key); return b != null ? b.GetLong(key, defaultValue) : defaultValue; }
-
         public string GetString(string key, string defaultValue = null) { var b = Holding(key); return b != null ? b.GetString(key, defaultValue) : defaultValue; }
 
         public void SetInt(string key, int value, bool save) { foreach (var w in backends.OfType<IWDataStore>()) w.SetInt(key, value, save); }
 
         public void SetBool(string key, bool value, bool save) { foreach (var w in backends.OfType<IWDataStore>()) w.SetBool(key, value, save); }
 
-        public void SetFloat(string key, float value, bool save) { foreach (var w in backends.OfType<IWDataStore>()) w.SetFloat(key, value, save); }
-
-        public void SetLong(string key, long value, bool save) { foreach (var w in backends.OfType<IWDataStore>()) w.SetLong(key, value, save); }
-
         public void SetString(string key, string value, bool save) { foreach (var w in backends.OfType<IWDataStore>()) w.SetString(key, value, save); }
 
-        public void DeleteKey(string key, bool save) { foreach (var w in backends.OfType<IWDataStore>()) w.DeleteKey(key, save); }
-
-        public void Save() { foreach (var w in backends.OfType<IWDataStore>()) w.Save(); }
     }
 }

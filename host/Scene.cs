@@ -117,9 +117,24 @@ public static class Scene
 					hud.BoostSprites = new Sprite[2];
 					hud.FastForwardSprites = new Sprite[2];
 					Nest(hud, "BoosterPackContainer", "BoosterPackButton", "BoosterPackBg");  // the offer button shows only while an offer runs
+					// Fast forward is offered only with idle income; the boost timer shows only while a boost runs.
+					Nest(hud, "FastForwardContainer", "FastForwardButton", "FastForwardImage");
+					Nest(hud, "BoostPowerupActiveContainer", "boostPowerupTimeText");
+					Nest(hud, "PrestigeButtonContainer", "PrestigeButton");
 					break;
 				case FastForwardPopup fastForward:
 					Set(fastForward, "fastForwardSprites", new Sprite[2]);
+					Nest(fastForward, "infoContainerWithFastForward", "countdownText");  // the cooldown shows while it runs
+					break;
+				case VisitorRushPopup rush:
+					Nest(rush, "infoContainerWithVisitorRush", "timeText");
+					break;
+				case BoostPowerupPopup boost:
+					Nest(boost, "infoContainerWithActiveBooster", "timeText");
+					break;
+				case PrestigePopup prestige:  // the gate that blocks prestige: its timer or its requirement
+					Nest(prestige, "timerContainer", "timer");
+					Nest(prestige, "requirementContainer", "requirement");
 					break;
 				case AttendantWheelPopup wheel:
 					Set(wheel, "wheelItemSprites", new Sprite[2]);
@@ -147,6 +162,7 @@ public static class Scene
 					Nest(upgrades, "DailyUpgradeButtonContainer", "DailyUpgradeBuyButton", "DailyUpgradeRewardedButton", "DailyUpgradePriceText");
 					Nest(upgrades, "DailyUpgradeRewardedButton", "DailyRewardedInfoContainer", "DailyRewardedLoadingContainer");
 					Nest(upgrades, "DailyUpgradeRemainingContainer", "DailyUpgradeRemainingText");
+					Nest(upgrades, "RemoveAdsContainer", "RemoveAdsButton", "RemoveAdsText");  // offered until ads are removed
 					break;
 				case PickPerkPopup perks:
 					var perk = Item<PerkUIController>("Perk");
@@ -155,6 +171,7 @@ public static class Scene
 					break;
 				case ShopPopup shop:
 					Replace(shop.list, "prefab", Item<ShopItem>("ShopItem"));
+					Nest(shop, "RemoveAdsContainer", "RemoveAdsButton", "RemoveAdsText");
 					break;
 				case RemoveAdsMenu removeAds:  // the result overlays are tapped away and start hidden
 					foreach (var go in new[] { removeAds.successContainer, removeAds.failedContainer })

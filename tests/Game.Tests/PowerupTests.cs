@@ -111,9 +111,9 @@ public class PowerupTests
 	}
 
 	/// <summary>ride1 with an attendant: 5 gold every 2 s.</summary>
-	static Commands AutomatedPark()
+	static Commands AutomatedPark(Commands c = null)
 	{
-		var c = NewPark();
+		c ??= NewPark();
 		PlayerUtils.EarnCurrency("gold", AttractionUtils.GetAutomateCost("ride1"));
 		c.Run("press ride1/RideUI/automateButton");
 		c.Run("press automateGoldButton");
@@ -121,12 +121,14 @@ public class PowerupTests
 		return c;
 	}
 
-	// Job 18: after the ad, claim shows the animation counting down, earns the configured time of
-	// income, goes back to the HUD and starts the cooldown.
+	// Job 18: fast forward is offered only with idle income; after the ad, claim shows the animation
+	// counting down, earns the configured time of income, goes back to the HUD and starts the cooldown.
 	[Fact]
 	public void FastForwardEarnsItsDurationOfIncomeThenCoolsDown()
 	{
-		var c = AutomatedPark();
+		var c = NewPark();
+		Assert.Equal("InGameMenu/FastForwardContainer/FastForwardButton: not active\n", c.Run("press FastForwardButton"));
+		AutomatedPark(c);
 		c.Run("press FastForwardButton");
 		c.Run("press FastForwardPopup/rewardedButton");
 		double before = Gold;

@@ -102,8 +102,10 @@ public class ShopTests : IDisposable
 		Assert.Contains(pays ? "RemoveAdsMenu/successContainer" : "RemoveAdsMenu/failedContainer", c.Show());
 		Assert.Equal(pays, AdsRemoved);
 		Assert.Equal(pays ? null : Banner, AdsSdk.banner);
-		Park.Restart();
+		c = Park.Restart();
 		Assert.Equal(pays ? null : Banner, AdsSdk.banner);
+		c.Run("press ShopButton");
+		Assert.Equal(!pays, c.Show().Contains("[ShopPopup/RemoveAdsContainer/RemoveAdsButton]"));
 	}
 
 	[Fact]

@@ -75,7 +75,9 @@ public class TutorialTests
 		var c = ParkPast(6);
 		c.Run("tap 540 260");
 		c.Run("press AttractionItem#1/button");
-		c.Run("wait 2");  // the fast forward button shows once the park earns
+		Earn(AttractionUtils.GetAutomateCost("ride1"));  // the fast forward button shows once the park earns idle income
+		c.Run("press ride1/RideUI/automateButton");
+		c.Run("press automateGoldButton");
 		TutorialBus.PublishGameEvent(name);
 		c.Run("wait 0.5");
 		Assert.Contains("covered by", c.Run("press " + other));

@@ -157,8 +157,9 @@ public class AdManager : IProvider{
 		}
 		SetBannerPosition(BannerPosition.TopCenter);
 		GameServices.Advertising.ShowBanner();
-		// Subscribing here hides the banner once remove-ads is bought. Repeated ShowBanner calls
-		// add the handler again.
+		// Subscribing here hides the banner once remove-ads is bought. The handler is removed first
+		// so repeated ShowBanner calls keep one subscription.
+		GameServices.GetService<StoreManager>().OnStoreUpdate -= Handle_OnStoreUpdate;
 		GameServices.GetService<StoreManager>().OnStoreUpdate += Handle_OnStoreUpdate;
 	}
 
@@ -268,7 +269,8 @@ public class AdManager : IProvider{
         } else
         {
             // All three exits call TimedRewarded_ClearListeners first, so only the first of load,
-            // failure or timeout takes effect.
+            // failure or timeout takes effect. A request still waiting loses its handlers and timer.
+            TimedRewarded_ClearListeners();
             onFailedAction = (e, data) =>
             {
                 TimedRewarded_ClearListeners();
@@ -291,8 +293,6 @@ public class AdManager : IProvider{
                 onFailedAction(AdEvent.REWARDED_EXPIRED, null);
             }));
 
-            // A second call while one is waiting overwrites the stored handlers, so the first
-            // call's handlers can no longer be removed.
             if(onFailedAction != null)
                 failedCallback += onFailedAction;
             if(onLoadedAction != null)

@@ -18,13 +18,14 @@ public class AttractionPurchasePopup : Menu
     public GameObject listContent;
 
     private Dictionary<string, AttractionItemUIController> listItems = new Dictionary<string, AttractionItemUIController>();
+    private System.Action<object> onGoldChanged;
 
     private void Start()
     {
         closeButton.onClick.AddListener(OnCloseButtonClicked);
         // The list is refreshed on every gold change, so affordability stays current while the
         // popup is open.
-        UIBind.Instance.Bind("currency.gold", (obj)=>
+        UIBind.Instance.Bind("currency.gold", onGoldChanged = (obj)=>
         {
             UpdateListItems();
         });
@@ -138,6 +139,7 @@ public class AttractionPurchasePopup : Menu
     private void OnDestroy()
     {
         closeButton.onClick.RemoveAllListeners();
+        UIBind.Instance.Unbind("currency.gold", onGoldChanged);
     }
 
     private void OnCloseButtonClicked()

@@ -518,8 +518,7 @@ public static class AttractionUtils
             {
                 continue;
             }
-            // Strict less-than, so gold exactly equal to the cost does not count as affordable.
-            if (GetPurchaseCost(ride.id.value) < goldAmount)
+            if (GetPurchaseCost(ride.id.value) <= goldAmount)
             {
                 return true;
             }

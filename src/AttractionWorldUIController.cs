@@ -330,11 +330,11 @@ public class AttractionWorldUIController : MonoBehaviour
 
     /// <summary>
     /// Stores the level at press time so that on release the number of levels gained is the current
-    /// level minus this one.
+    /// level minus this one; the spend total starts again at each press.
     /// </summary>
     void IncomeBoostButton_OnPointerDownEvent()
     {
-        incomeUpgradeTotalAmount += AttractionUtils.GetIncomeUpgradeCostOfEntity(entity);
+        incomeUpgradeTotalAmount = 0;
         incomeUpgradeLastlevel = entity.incomeLevel.value;
         OnIncomeBoostButtonClicked();
         incomeButtonTimer = 0;
@@ -342,7 +342,7 @@ public class AttractionWorldUIController : MonoBehaviour
 
     void PeriodBoostButton_OnPointerDownEvent()
     {
-        periodUpgradeTotalAmount += AttractionUtils.GetPeriodUpgradeCostOfEntity(entity);
+        periodUpgradeTotalAmount = 0;
         periodUpgradeLastlevel = entity.periodLevel.value;
         OnPeriodBoostButtonClicked();
         periodButtonTimer = 0;

@@ -159,5 +159,7 @@ public class BoosterPackSystem : IInitializeSystem, IExecuteSystem, ITearDownSys
         purchaseCollector.Deactivate();
 
         context.GetGroup(GameMatcher.SlotItem).OnEntityAdded -= OnRideAdded;
+        context.GetGroup(GameMatcher.Prestige).OnEntityUpdated -= OnPrestige;
+        context.GetGroup(GameMatcher.OfflineTime).OnEntityAdded -= OnResume;
     }
 }

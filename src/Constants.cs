@@ -11,7 +11,7 @@ public static class Constants
         public const string ATTENDANT_3 = "attendant3";
         public const string ATTENDANT_4 = "attendant4";
         public const string ATTENDANT_5 = "attendant5";
-        public const string ATTENDANT_6 = "attandant6";
+        public const string ATTENDANT_6 = "attendant6";
         public const string ATTENDANT_7 = "attendant7";
     }
 

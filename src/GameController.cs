@@ -164,7 +164,8 @@ public class GameController : MonoBehaviour
             // offline grant on the next resume.
             GameServices.DataProvider.SaveGame();
             SessionUtils.SessionData sessionData = SessionUtils.data;
-            AnalyticsUtils.SendEndEvent(sessionData.endGameType, sessionData.duration, sessionData.boost_tap, sessionData.collect_tap);
+            if (sessionData != null)
+                AnalyticsUtils.SendEndEvent(sessionData.endGameType, sessionData.duration, sessionData.boost_tap, sessionData.collect_tap);
             saveTimer = 0;
 
             if (SessionUtils.data != null)

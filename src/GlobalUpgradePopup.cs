@@ -295,8 +295,9 @@ public class GlobalUpgradePopup : Menu
 
     void OnDestroy()
     {
-        // Only the close button listeners are removed here.
+        // The close button listeners and the gold binding are removed here.
         closeButton.onClick.RemoveAllListeners();
+        UIBind.Instance.Unbind("currency.gold", UpdateUIWithGold);
     }
 
     void OnClickCloseButton()

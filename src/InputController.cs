@@ -75,7 +75,7 @@ public class InputController {
             // still reaches DRAG.
             if(currentState == InputState.DOWN || currentState == InputState.DRAG) {
 
-                if (currentFinger == null) {
+                if (currentFinger != finger) {
                     return;
                 }
 
@@ -97,7 +97,7 @@ public class InputController {
         // Release is handled only from DRAG. If no Set event ran after Down, the state stays DOWN
         // and later touches are ignored.
         if(isActive && currentState == InputState.DRAG) {
-            if (currentFinger == null) {
+            if (currentFinger != finger) {
                 return;
             }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Entitas;
 using UnityEngine;
@@ -8,8 +9,8 @@ public static class PerkUtils
     static Dictionary<string, int> availableCountByPerkId;
 
     /// <summary>
-    /// The numeric perk values are parsed from config strings with the current culture, and bad
-    /// text throws. Unknown types only reach the log line.
+    /// The numeric perk values are parsed from config strings with the invariant culture, as the
+    /// config writes them, and bad text throws. Unknown types only reach the log line.
     /// </summary>
     public static void ActivatePerk(PerkData perk)
     {
@@ -30,15 +31,15 @@ public static class PerkUtils
 
                 if (config.perk.type.Equals("energy_increase"))
                 {
-                    e.AddEnergyIncrease(double.Parse(config.perk.value));
+                    e.AddEnergyIncrease(double.Parse(config.perk.value, CultureInfo.InvariantCulture));
                 }
                 else if (config.perk.type.Equals("global_period_decrease"))
                 {
-                    e.AddPeriodDecrease(double.Parse(config.perk.value));
+                    e.AddPeriodDecrease(double.Parse(config.perk.value, CultureInfo.InvariantCulture));
                 }
                 else if (config.perk.type.Equals("global_income_increase"))
                 {
-                    e.AddIncomeIncrease(double.Parse(config.perk.value));
+                    e.AddIncomeIncrease(double.Parse(config.perk.value, CultureInfo.InvariantCulture));
                 }
 
                 e.isPurchased = true;
@@ -46,7 +47,7 @@ public static class PerkUtils
             }
             case "diamond":
             {
-                var rate = float.Parse(config.perk.value);
+                var rate = float.Parse(config.perk.value, CultureInfo.InvariantCulture);
                 // The "diamond" perk adds rate times the current diamond balance. A rate of 0.1 on
                 // 500 diamonds earns 50.
                 var diaAmount = PlayerUtils.GetCurrency("diamond").value;
@@ -55,13 +56,13 @@ public static class PerkUtils
             }
             case "diamond_pack":
             {
-                var rate = float.Parse(config.perk.value);
+                var rate = float.Parse(config.perk.value, CultureInfo.InvariantCulture);
                 PlayerUtils.EarnCurrency("diamond", rate);
                 break;
             }
             case "gold":
             {
-                var value = double.Parse(config.perk.value);
+                var value = double.Parse(config.perk.value, CultureInfo.InvariantCulture);
                 PlayerUtils.EarnCurrency("gold", value);
                 break;
             }
@@ -106,10 +107,11 @@ public static class PerkUtils
     {
         var tierId = GetRandomPrestigePerkTier();
         var perkId = GetRandomPrestigePerkFromTier(tierId);
-        // Rerolls within the same tier until the perk differs from the previous one. A tier with
-        // one valid perk would never leave this loop.
+        // Rerolls until the perk differs from the previous one, drawing the tier again each time so
+        // that a tier with one valid perk can't hold the loop.
         while (previousPerk != null && perkId.Equals(previousPerk.id))
         {
+            tierId = GetRandomPrestigePerkTier();
             perkId = GetRandomPrestigePerkFromTier(tierId);
         }
         var perk = new PerkData();
@@ -145,7 +147,7 @@ public static class PerkUtils
         var rndValue = UnityEngine.Random.Range(0, totalChance);
         var indexTotal = 0.0f;
         int index;
-        // If float rounding leaves the roll at or above the total, the index runs past the last
+        // A roll at or above the total (float rounding or an inclusive maximum) falls to the last
         // tier.
         for (index = 0; index < chances.Length; index++)
         {
@@ -155,7 +157,7 @@ public static class PerkUtils
                 break;
             }
         }
-        return index;
+        return System.Math.Min(index, chances.Length - 1);
     }
 
     public static string GetRandomPrestigePerkFromTier(int tierId)

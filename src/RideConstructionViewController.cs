@@ -30,7 +30,6 @@ public class RideConstructionViewController : ViewController
     {
         base.Show(animated);
         OnVideoStart();
-        AnalyticsUtils.SendRewardedEvent("ride", "success", "1");
     }
 
     /// <summary>
@@ -52,6 +51,7 @@ public class RideConstructionViewController : ViewController
     /// Setting the timer to zero finishes construction on the next update.
     /// </summary>
     void OnSuccess() {
+        AnalyticsUtils.SendRewardedEvent("ride", "success", "1");
         entity.rideConstruction.timer = 0;
     }
 

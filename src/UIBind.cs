@@ -93,9 +93,8 @@ public class BindData {
     }
 
     void NotifyListeners() {
-        // A listener that binds or unbinds on this key during the loop changes the list and makes
-        // the foreach throw.
-        foreach (Action<object> l in listeners) {
+        // A copy is walked, so a listener may bind or unbind on this key during the loop.
+        foreach (Action<object> l in listeners.ToArray()) {
             l(data);
         }
     }

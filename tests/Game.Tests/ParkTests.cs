@@ -45,6 +45,23 @@ public class ParkTests
 		Assert.Contains("LevelText: 1", screen);
 		Assert.Equal(6, Regex.Matches(screen, @"slot\d Slot tap").Count);
 		Assert.True(Entity("slot1").isPurchasable);
+		// gold just equal to ride1's cost buys it, so the slot plays its purchasable animation
+		Assert.True(Commands.Views().First(v => v.entity == Entity("slot1")).view.GetComponent<SlotViewController>().slotAnimSprite.activeSelf);
+	}
+
+	// A gold listener may unbind itself while it is notified; the update still reaches the HUD.
+	[Fact]
+	public void GoldListenerThatUnbindsWhileNotifiedLeavesTheOthersUpdated()
+	{
+		var c = Park.New();
+		int calls = 0;
+		Action<object> listener = null;
+		listener = _ => { if (++calls == 2) UIBind.Instance.Unbind("currency.gold", listener); };
+		UIBind.Instance.Bind("currency.gold", listener);
+		PlayerUtils.EarnCurrency("gold", 5);
+		PlayerUtils.EarnCurrency("gold", 5);
+		Assert.Equal(2, calls);
+		Assert.Contains("GoldText: 20", c.Show());
 	}
 
 	// Job 2: a park with rides, upgrades, an attendant, a construction and a bought global upgrade
@@ -129,6 +146,9 @@ public class ParkTests
 	[InlineData(true)]
 	public void ConstructionEndsWithItsTimerOrAtOnceByAd(bool ad)
 	{
+		var was = Console.Error;
+		var log = new System.IO.StringWriter();
+		Console.SetError(log);
 		var c = ParkWithGold(50);
 		BuyRide(c, "540 260", 1);
 		BuyRide(c, "240 710", 2);
@@ -143,6 +163,9 @@ public class ParkTests
 		}
 		Assert.Equal("slot2", Entity("ride2").slotItem.slotId);
 		Assert.Null(Entity("ride_construction"));
+		Console.SetError(was);
+		// the ad's success is reported once it pays, and not when the construction shows
+		Assert.Equal(ad ? 1 : 0, Regex.Matches(log.ToString(), "rewarded_funnel: type=ride, state=success").Count);
 	}
 
 	// Job 6: the ride fills once its period is over; the tap moves the stored gold to the player.

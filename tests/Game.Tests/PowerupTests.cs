@@ -176,7 +176,13 @@ public class PowerupTests
 		Park.Player.prestige.selectedPerks = Perks("perk_income", "perk_energy");
 		c.Run("press PrestigePopup/prestigeButton");
 		c.Run("wait 1");
-		c.Run("press Perk#1/selectButton");
+		var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";  // a device that writes 0,25 still reads the config's 0.25
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		var was = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = culture;
+		try { c.Run("press Perk#1/selectButton"); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = was; }
 		var show = c.Show();
 		Assert.Contains("popup PrestigeCompletedPopup\n    text: Income +25%", show.Replace("\r", ""));
 		Assert.Null(Ride1);
@@ -259,5 +265,11 @@ public class PowerupTests
 		}
 		Assert.InRange(TopDraws(0), 10, 50);    // 4 of 69
 		Assert.InRange(TopDraws(10), 70, 110);  // 20 of 110
+		// a tier left with one perk: the perk after that one comes from another tier
+		ConfigManager.GetConfigEntity("perk_tier3").perkTier.perks = new List<string> { "perk_gold_big" };
+		var previous = new PerkData { id = "perk_gold_big" };
+		var draws = System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, 100).Select(_ => PerkUtils.GetRandomPrestigePerk(previous).id).ToList());
+		Assert.True(draws.Wait(10000));
+		Assert.DoesNotContain("perk_gold_big", draws.Result);
 	}
 }

@@ -212,6 +212,16 @@ public class ShopTests : IDisposable
 			c.Run("press EndGameMenu/" + button);
 			Assert.IsType(menu, Top);
 		}
+		// CloseAll closes every open popup and leaves the menu under them on top
+		MenuManager.GetInstance().Present<InGameMenu>();
+		MenuManager.GetInstance().Present<ShopPopup>();
+		MenuManager.GetInstance().Present<SettingsMenu>();
+		c.Run("wait 0.5");
+		MenuManager.GetInstance().CloseAll();
+		c.Run("wait 0.5");
+		Assert.Empty(MenuManager.GetInstance().GetAllActivePopupTypes());
+		Assert.IsType<InGameMenu>(Top);
+		Assert.DoesNotContain("popup", c.Show());
 	}
 
 	[Fact]

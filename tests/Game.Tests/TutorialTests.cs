@@ -86,6 +86,21 @@ public class TutorialTests
 		Assert.Contains(popup, MenuManager.GetInstance().GetAllActivePopupTypes());
 	}
 
+	// The fast forward button waits for the global upgrade step, the prestige button for the attendant upgrade step.
+	[Fact]
+	public void FastForwardAndPrestigeButtonsFollowTheirOwnSteps()
+	{
+		var c = ParkPast(5);
+		c.Run("tap 540 260");
+		c.Run("press AttractionItem#1/button");
+		Earn(AttractionUtils.GetAutomateCost("ride1"));
+		c.Run("press ride1/RideUI/automateButton");
+		c.Run("press automateGoldButton");
+		c.Run("wait 0.5");
+		Assert.Contains("[InGameMenu/FastForwardContainer/FastForwardButton]", c.Show());
+		Assert.DoesNotContain("PrestigeButton]", c.Show());
+	}
+
 	[Fact]
 	public void TapsOutsideTheHighlightAreIgnored()
 	{
@@ -153,6 +168,16 @@ public class TutorialTests
 		Assert.Equal(0.4f, CameraY, 3);  // the camera follows it up, the park stays under the finger
 		c.Run("drag 1040 1260 1040 1160");  // starts on the visitor rush button
 		Assert.Equal(0.4f, CameraY, 3);
+		// a second finger that touches and lifts during a drag leaves the first finger's drag going
+		var first = new Lean.LeanFinger { ScreenPosition = new Vector2(300, 1000) };
+		var second = new Lean.LeanFinger { Index = 1, ScreenPosition = new Vector2(700, 1000) };
+		Lean.LeanTouch.OnFingerDown(first);
+		Lean.LeanTouch.OnFingerDown(second);
+		Lean.LeanTouch.OnFingerSet(second);
+		Lean.LeanTouch.OnFingerUp(second);
+		first.ScreenPosition = new Vector2(300, 960);
+		Lean.LeanTouch.OnFingerSet(first);
+		Assert.Equal(0.8f, CameraY, 3);
 	}
 
 	[Fact]

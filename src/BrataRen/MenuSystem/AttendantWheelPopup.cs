@@ -107,7 +107,7 @@ namespace BrataRen.MenuSystem
                     // (5 - 0.25) / 0.25 = 19 frames at the default values.
                     if (angle > speedThreshold)
                     {
-                        animatedWheel.color = new Color(255,255,255,Mathf.Clamp(animatedWheel.color.a + 0.1f, 0.0f, 255));
+                        animatedWheel.color = new Color(255,255,255,Mathf.Clamp(animatedWheel.color.a + 0.1f, 0.0f, 1.0f));
                     }
                     angle += speed;
                 }

@@ -40,7 +40,7 @@ namespace BrataRen.MenuSystem
         void OnClickReplayButton()
         {
             GameServices.Audio.PlayEffect("uitap");
-            AnalyticsUtils.SendUIEvent("restart", "pause_menu");
+            AnalyticsUtils.SendUIEvent("restart", "endgame_menu");
             // Presents the in-game menu to start another round; the analytics event is tagged as a
             // restart.
             menuManager.Present<InGameMenu>(false);

@@ -82,8 +82,7 @@ namespace BrataRen.MenuSystem
             BoosterPackButton.onClick.AddListener(OnBoosterPackButtonClicked);
             ChallengeButton.onClick.AddListener(OnLevelButtonClicked);
             ShopButton.onClick.AddListener(OnShopButtonClicked);
-            // These three bindings are the only ones removed in OnDestroy. The other UIBind keys
-            // below stay bound after the menu is destroyed.
+            // Every binding below is removed in OnDestroy.
             UIBind.Instance.Bind("currency.gold", UpdateGold);
             UIBind.Instance.Bind("currency.diamond", UpdateDiamond);
             UIBind.Instance.Bind("currency.per_info", UpdateInfo);
@@ -213,10 +212,10 @@ namespace BrataRen.MenuSystem
             // The same applies to the visitor-rush image and the booster background.
             FastForwardImage.transform.eulerAngles += new Vector3(0, 0, 0.35f);
 
-            // This overwrites the flag set in Start with a different tutorial event. From the
-            // first frame on, the fast-forward check in UpdateInfo uses this event.
-            isTutorialDone = GameServices.TutorialManager.IsEventDone("enough_money_for_attupgrade");
-            PrestigeButton.gameObject.SetActive(isTutorialDone);
+            // Refreshes the fast-forward flag set in Start with the same tutorial event; the prestige
+            // button follows its own event.
+            isTutorialDone = GameServices.TutorialManager.IsEventDone("money_to_buy_global");
+            PrestigeButton.gameObject.SetActive(GameServices.TutorialManager.IsEventDone("enough_money_for_attupgrade"));
         }
 
         private bool IsTutorialPopupActive()
@@ -449,6 +448,12 @@ namespace BrataRen.MenuSystem
             UIBind.Instance.Unbind("currency.gold", UpdateGold);
             UIBind.Instance.Unbind("currency.diamond", UpdateDiamond);
             UIBind.Instance.Unbind("currency.per_info", UpdateInfo);
+            UIBind.Instance.Unbind("update_xp", UpdateXP);
+            UIBind.Instance.Unbind("booster_pack_state", OnBoosterPackStateChanged);
+            UIBind.Instance.Unbind("level_up", OnLevelUp);
+            UIBind.Instance.Unbind("challenge_progression", OnChallengeProgression);
+            UIBind.Instance.Unbind("gold_pulse", GoldPulse);
+            UIBind.Instance.Unbind("level_pulse", LevelPulse);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace BrataRen.MenuSystem {
 
         internal void Initialize(MenuManager menuManager) {
             this.menuManager = menuManager;
-            this.transitionControllers = GetComponentsInChildren<TransitionController>();
+            this.transitionControllers = GetComponentsInChildren<TransitionController>(true);
         }
 
         internal void InitStartBeforeEnable() {

@@ -133,6 +133,8 @@ namespace BrataRen.MenuSystem
 			else
 			{
 				requestedMenu.OnWillAppear();
+				if (requestedMenu.IsPopup)
+					Enqueue(requestedMenu);
 			}
 
 			// Popups never become currentMenu; they live only in the popups list.
@@ -167,21 +169,27 @@ namespace BrataRen.MenuSystem
 				menuToBeRevealed = popups.Last();
 			}
 
-			menuToBeRevealed.OnWillBeRevealed();
+			// With no current menu and no other popup, nothing is revealed.
+			menuToBeRevealed?.OnWillBeRevealed();
 
 			requestedMenu.OnWillDisappear(() =>
 			{
-				menuToBeRevealed.OnIsRevealed();
+				menuToBeRevealed?.OnIsRevealed();
 			});
 		}
 
         public void CloseAll()
         {
-			// Starts each popup's disappear transition; the entries stay in popups.
+			// Starts each popup's disappear transition and empties popups; the current menu is
+			// revealed once the topmost popup has gone.
+			Menu topmost = GetPresentingPopup();
+			if (topmost != null)
+				currentMenu?.OnWillBeRevealed();
 			foreach (var popup in popups)
 			{
-				popup.OnWillDisappear();
+				popup.OnWillDisappear(popup == topmost ? () => currentMenu?.OnIsRevealed() : (System.Action)null);
 			}
+			popups.Clear();
         }
 
 		void Enqueue(Menu menu)

@@ -166,22 +166,22 @@ namespace BrataRen.MenuSystem
 					{
 						case SlideTarget.Up:
 							position = parentRectTransform.InverseTransformPoint(canvasWorldTopCenter);
-							position = new Vector3(rectTransform.localPosition.x, position.y, rectTransform.localPosition.z);
+							position = new Vector3(currentPosition.x, position.y, rectTransform.localPosition.z);
 							break;
 
 						case SlideTarget.Left:
 							position = parentRectTransform.InverseTransformPoint(canvasWorldMiddleLeft);
-							position = new Vector3(position.x, rectTransform.localPosition.y, rectTransform.localPosition.z);
+							position = new Vector3(position.x, currentPosition.y, rectTransform.localPosition.z);
 							break;
 
 						case SlideTarget.Right:
 							position = parentRectTransform.InverseTransformPoint(canvasWorldMiddleRight);
-							position = new Vector3(position.x, rectTransform.localPosition.y, rectTransform.localPosition.z);
+							position = new Vector3(position.x, currentPosition.y, rectTransform.localPosition.z);
 							break;
 
 						case SlideTarget.Down:
 							position = parentRectTransform.InverseTransformPoint(canvasWorldBottomCenter);
-							position = new Vector3(rectTransform.localPosition.x, position.y, rectTransform.localPosition.z);
+							position = new Vector3(currentPosition.x, position.y, rectTransform.localPosition.z);
 							break;
 					}
 

@@ -37,6 +37,11 @@ public class BoosterPackPopup : Menu
         UIBind.Instance.Bind("booster_pack_state", OnBoosterPackStateChanged);
     }
 
+    void OnDestroy()
+    {
+        UIBind.Instance.Unbind("booster_pack_state", OnBoosterPackStateChanged);
+    }
+
     void Update()
     {
         // Refreshed every frame from the shared timer, so the countdown keeps running while the

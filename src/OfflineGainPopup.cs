@@ -29,6 +29,11 @@ public class OfflineGainPopup : Menu
         UIBind.Instance.Bind("offline_gain", UpdateInfo);
     }
 
+    private void OnDestroy()
+    {
+        UIBind.Instance.Unbind("offline_gain", UpdateInfo);
+    }
+
     private void UpdateInfo(object obj)
     {
         if (obj != null)

@@ -58,6 +58,11 @@ namespace BrataRen.MenuSystem
             okButton.onClick.AddListener(onOkButtonClicked);
             rewardedButton.onClick.AddListener(onRewardedButtonClicked);
         }
+
+        private void OnDestroy()
+        {
+            UIBind.Instance.Unbind("attendant_upgraded", UpgradeAttendant);
+        }
         
         private void UpgradeAttendant(object obj)
         {

@@ -35,22 +35,22 @@ namespace BrataRen.MenuSystem
         /// Degrees added to the z rotation each frame, so spin speed depends on frame rate rather
         /// than elapsed time.
         /// </summary>
-        private float angle = 0.25f;
+        private float spinSpeed = 0.25f;
         private float baseSpeed = 0.4f;
         private float timeThreshold = 3.0f;
         private float speedThreshold = 5.0f;
         /// <summary>
-        /// Amount added to angle each frame while accelerating; the slowdown removes 0.75 of this
+        /// Amount added to spinSpeed each frame while accelerating; the slowdown removes 0.75 of this
         /// per frame.
         /// </summary>
-        private float speed = 0.25f;
+        private float spinAcceleration = 0.25f;
         
         protected override void InitBeforeEnable()
         {
             base.InitBeforeEnable();
             // Binding is made before the popup is enabled so the entity arrives before
             // OnBeforeAppear reads it.
-            UIBind.Instance.Bind("attendant_upgraded", UpgradeAttendant);
+            UIBind.Instance.Bind("attendant_upgraded", OnAttendantUpgraded);
         }
 
         private void Start()
@@ -61,10 +61,10 @@ namespace BrataRen.MenuSystem
 
         private void OnDestroy()
         {
-            UIBind.Instance.Unbind("attendant_upgraded", UpgradeAttendant);
+            UIBind.Instance.Unbind("attendant_upgraded", OnAttendantUpgraded);
         }
         
-        private void UpgradeAttendant(object obj)
+        private void OnAttendantUpgraded(object obj)
         {
             // A null payload keeps the previously stored entity, so the wheel shows the last
             // attendant it received.
@@ -104,17 +104,17 @@ namespace BrataRen.MenuSystem
             if (isWheelActive)
             {
                 time += Time.deltaTime;
-                wheelContainer.transform.localEulerAngles += new Vector3(0,0,angle);
-                animatedWheel.transform.localEulerAngles += new Vector3(0,0,angle);
+                wheelContainer.transform.localEulerAngles += new Vector3(0,0,spinSpeed);
+                animatedWheel.transform.localEulerAngles += new Vector3(0,0,spinSpeed);
                 if (time < timeThreshold)
                 {
                     // The blurred overlay fades in only once the wheel is fast, for example after
                     // (5 - 0.25) / 0.25 = 19 frames at the default values.
-                    if (angle > speedThreshold)
+                    if (spinSpeed > speedThreshold)
                     {
                         animatedWheel.color = new Color(255,255,255,Mathf.Clamp(animatedWheel.color.a + 0.1f, 0.0f, 1.0f));
                     }
-                    angle += speed;
+                    spinSpeed += spinAcceleration;
                 }
                 else
                 {
@@ -139,7 +139,7 @@ namespace BrataRen.MenuSystem
                                     // Only inside the window may the speed drop below the
                                     // baseSpeed * 6 floor, so the wheel can come to rest only on
                                     // the chosen segment.
-                                    angle = Mathf.Clamp(angle - (speed * 0.75f), 0.0f, Single.MaxValue);
+                                    spinSpeed = Mathf.Clamp(spinSpeed - (spinAcceleration * 0.75f), 0.0f, Single.MaxValue);
                                     isOnTarget = true;
                                 }
                             }
@@ -150,19 +150,19 @@ namespace BrataRen.MenuSystem
                     {
                         // Away from the target the speed never goes under 2.4 degrees per frame,
                         // so the wheel keeps turning until it reaches the window.
-                        angle = Mathf.Clamp(angle - (speed * 0.75f), baseSpeed * 6, Single.MaxValue);
+                        spinSpeed = Mathf.Clamp(spinSpeed - (spinAcceleration * 0.75f), baseSpeed * 6, Single.MaxValue);
                     }
                 }
                 
-                // The stop condition is reached only after the on-target slowdown takes angle
+                // The stop condition is reached only after the on-target slowdown takes spinSpeed
                 // under 0.1.
-                if (angle < 0.1f)
+                if (spinSpeed < 0.1f)
                 {
                     time = 0;
                     isWheelActive = false;
-                    // Resets angle to baseSpeed (0.4) rather than the initial 0.25, so the next
+                    // Resets spinSpeed to baseSpeed (0.4) rather than the initial 0.25, so the next
                     // spin starts a little faster.
-                    angle = baseSpeed;
+                    spinSpeed = baseSpeed;
                     infoContainer.gameObject.SetActive(true);
                     buttonContainer.gameObject.SetActive(true);
                     AnalyticsUtils.SendRewardedEvent("wheel_reroll","visible","1");

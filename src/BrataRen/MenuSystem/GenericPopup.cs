@@ -80,9 +80,9 @@ namespace BrataRen.MenuSystem
             {
                 // Must be a bool; false hides both buttons so the popup cannot be dismissed by the
                 // player.
-                var b = (bool)value;
-                button.gameObject.SetActive(b);
-                closeButton.gameObject.SetActive(b);
+                var canClose = (bool)value;
+                button.gameObject.SetActive(canClose);
+                closeButton.gameObject.SetActive(canClose);
             }
         }
 

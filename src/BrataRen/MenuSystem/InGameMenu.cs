@@ -80,7 +80,7 @@ namespace BrataRen.MenuSystem
             BoostPowerupButton.onClick.AddListener(OnBoostPowerupButtonClicked);
             FastForwardButton.onClick.AddListener(OnFastForwardButtonClicked);
             BoosterPackButton.onClick.AddListener(OnBoosterPackButtonClicked);
-            ChallengeButton.onClick.AddListener(OnLevelButtonClicked);
+            ChallengeButton.onClick.AddListener(OnChallengeButtonClicked);
             ShopButton.onClick.AddListener(OnShopButtonClicked);
             // Every binding below is removed in OnDestroy.
             UIBind.Instance.Bind("currency.gold", UpdateGold);
@@ -234,9 +234,9 @@ namespace BrataRen.MenuSystem
         private float GetBoostTutorialTime()
         {
             if (!GameServices.TutorialManager.IsEventDone("enough_money_for_attendant"))
-                return 10;
+                return Constants.Tutorial.BOOST_HAND_TUTORIAL_TIME;
             else
-                return 40;
+                return Constants.Tutorial.BOOST_HAND_NORMAL_TIME;
         }
 
         private void GoldPulse(object obj)
@@ -255,15 +255,15 @@ namespace BrataRen.MenuSystem
         {
             if (obj != null)
             {
-                var tmp = obj.ToString();
-                if (tmp.Equals("active"))
+                var state = obj.ToString();
+                if (state.Equals("active"))
                 {
                     BoosterPackContainer.gameObject.SetActive(true);
                     AnalyticsUtils.SendOfferEvent("visible",
                         (int)Contexts.sharedInstance.game.boosterPacks.activePackTimer,
                         Contexts.sharedInstance.game.boosterPacks.activePack);
                 }
-                else if (tmp.Equals("expired"))
+                else if (state.Equals("expired"))
                 {
                     BoosterPackContainer.gameObject.SetActive(false);
                 }
@@ -396,7 +396,7 @@ namespace BrataRen.MenuSystem
             BrataRen.Tutorial.TutorialController.Instance.PublishNextEvent();
         }
 
-        private void OnLevelButtonClicked()
+        private void OnChallengeButtonClicked()
         {
             menuManager.Present<ChallengesPopup>();
         }

@@ -154,7 +154,7 @@ namespace BrataRen.MenuSystem
 		{
 			if (success)
 			{
-				(GameServices.GetService<StoreManager>() as StoreManager).RestorePurchases(products);
+				GameServices.GetService<StoreManager>().RestorePurchases(products);
 				UIUtils.ShowGenericPopup("Restore purchases", "Restore purchases successful!", "Ok");
 			}
 			else

@@ -32,13 +32,13 @@ namespace BrataRen.Framework.Services.Database
             return HasKey(key) ? PlayerPrefs.GetString(keyPrefix + key) : defaultValue;
         }
 
-        public void SetInt(string key, int value, bool save) { PlayerPrefs.SetInt(keyPrefix + key, value); Saved(save); }
+        public void SetInt(string key, int value, bool save) { PlayerPrefs.SetInt(keyPrefix + key, value); SaveIfNeeded(save); }
 
         public void SetBool(string key, bool value, bool save) { SetInt(key, value ? 1 : 0, save); }
 
-        public void SetString(string key, string value, bool save) { PlayerPrefs.SetString(keyPrefix + key, value); Saved(save); }
+        public void SetString(string key, string value, bool save) { PlayerPrefs.SetString(keyPrefix + key, value); SaveIfNeeded(save); }
 
-        void Saved(bool save)
+        void SaveIfNeeded(bool save)
         {
             if (save || saveOnWrite)
                 PlayerPrefs.Save();

@@ -357,7 +357,7 @@ public static class AttractionUtils
 
         // Base click value is 0.2 energy, scaled by the additive energy bonuses and then by any
         // boost powerup.
-        var value = 0.2f * (float) mult;
+        var value = Constants.Game.CLICK_BOOSTER * (float) mult;
         if (gameContext.hasBoostPowerup)
         {
             value *= (float) gameContext.boostPowerup.multiplier;

@@ -59,7 +59,7 @@ public class CameraInputController : IInputController {
     void CheckBounds() {
         // The limit only moves up after nine unlocked rides: 9 or fewer use index 0, and 11 use
         // index 2. This throws if no slot has a cost.
-        int y = Mathf.Clamp(AttractionUtils.GetAmountOfUnlockedRides() - 9, 0, yThresholds.Count - 1);
+        int y = Mathf.Clamp(AttractionUtils.GetAmountOfUnlockedRides() - Constants.Game.INITIAL_UNLOCKED_RIDES, 0, yThresholds.Count - 1);
         float yThreshold = yThresholds[y];
 
         var cameraPos = Camera.main.transform.position;

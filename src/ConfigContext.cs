@@ -9,12 +9,12 @@ using System.Collections.Generic;
 public sealed class ConfigContext : Entitas.Context<ConfigEntity> {
 
     /// <summary>
-    /// 43 is the component count and 0 the first creation index; the lookup arrays must match that
-    /// count for the context info to line up.
+    /// 0 is the first creation index; the lookup arrays must hold TotalComponents entries for the
+    /// context info to line up.
     /// </summary>
     public ConfigContext()
         : base(
-            43,
+            ConfigComponentsLookup.TotalComponents,
             0,
             new Entitas.ContextInfo(
                 "Config",

@@ -1,9 +1,7 @@
 /// <summary>
 /// Holds one cached single-component filter per game component, plus helpers that build combined
-/// filters. Each property filters for entities that carry exactly the component whose index it
-/// passes to AllOf. That index must agree with the position of the same component in
-/// GameComponentsLookup. If the two drift apart, the property silently selects a different
-/// component.
+/// filters. Each property filters for entities that carry the component it is named after, by
+/// that component's index in GameComponentsLookup.
 /// </summary>
 public sealed class GameMatcher {
 
@@ -97,7 +95,7 @@ public sealed class GameMatcher {
             if (_matcherActivateBoostPowerup == null) {
                 // AllOf returns the interface type, so the cast to the concrete Matcher is needed
                 // to reach componentNames, which the interface does not expose.
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(0);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ActivateBoostPowerup);
                 // Names are attached only so the filter can print readable component names, for
                 // example in ToString and debug output, instead of bare indices. This has no
                 // effect on which entities match.
@@ -114,7 +112,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ActivateFastForward {
         get {
             if (_matcherActivateFastForward == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(1);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ActivateFastForward);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherActivateFastForward = matcher;
             }
@@ -126,7 +124,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Angle {
         get {
             if (_matcherAngle == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(2);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Angle);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAngle = matcher;
             }
@@ -138,7 +136,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Attendant {
         get {
             if (_matcherAttendant == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(3);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Attendant);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAttendant = matcher;
             }
@@ -150,7 +148,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> AttendantUpdateCommand {
         get {
             if (_matcherAttendantUpdateCommand == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(4);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.AttendantUpdateCommand);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAttendantUpdateCommand = matcher;
             }
@@ -162,7 +160,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> AttractionLevels {
         get {
             if (_matcherAttractionLevels == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(5);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.AttractionLevels);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAttractionLevels = matcher;
             }
@@ -174,7 +172,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> AttractionStats {
         get {
             if (_matcherAttractionStats == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(6);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.AttractionStats);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAttractionStats = matcher;
             }
@@ -186,7 +184,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> AutomateCost {
         get {
             if (_matcherAutomateCost == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(7);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.AutomateCost);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAutomateCost = matcher;
             }
@@ -195,16 +193,10 @@ public sealed class GameMatcher {
         }
     }
 
-    /// <summary>
-    /// This filter uses index 9, while Automated below uses 8. The indices follow
-    /// GameComponentsLookup, not the alphabetical order of these properties. Check the lookup
-    /// rather than the neighbouring lines when changing an index.
-    /// </summary>
     public static Entitas.IMatcher<GameEntity> AutomateUpgradeCost {
         get {
             if (_matcherAutomateUpgradeCost == null) {
-                // Index 9 here must be the AutomateUpgradeCost slot in GameComponentsLookup.
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(9);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.AutomateUpgradeCost);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAutomateUpgradeCost = matcher;
             }
@@ -213,14 +205,10 @@ public sealed class GameMatcher {
         }
     }
 
-    /// <summary>
-    /// This property is declared after AutomateUpgradeCost but uses the lower index 8. Reordering
-    /// declarations is harmless, but swapping index values is not.
-    /// </summary>
     public static Entitas.IMatcher<GameEntity> Automated {
         get {
             if (_matcherAutomated == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(8);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Automated);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAutomated = matcher;
             }
@@ -232,7 +220,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Available {
         get {
             if (_matcherAvailable == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(10);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Available);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherAvailable = matcher;
             }
@@ -241,15 +229,10 @@ public sealed class GameMatcher {
         }
     }
 
-    /// <summary>
-    /// BoostPowerup uses 12 and BoosterPacks uses 11, again out of step with the declaration order.
-    /// Each value has to match its own component's slot in GameComponentsLookup.
-    /// </summary>
     public static Entitas.IMatcher<GameEntity> BoostPowerup {
         get {
             if (_matcherBoostPowerup == null) {
-                // Index 12 must be the BoostPowerup slot in GameComponentsLookup.
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(12);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.BoostPowerup);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherBoostPowerup = matcher;
             }
@@ -258,15 +241,10 @@ public sealed class GameMatcher {
         }
     }
 
-    /// <summary>
-    /// Index 11 is taken from GameComponentsLookup, so it does not follow the order of the
-    /// properties.
-    /// </summary>
     public static Entitas.IMatcher<GameEntity> BoosterPacks {
         get {
             if (_matcherBoosterPacks == null) {
-                // Index 11 must be the BoosterPacks slot in GameComponentsLookup.
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(11);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.BoosterPacks);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherBoosterPacks = matcher;
             }
@@ -278,7 +256,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ChallengeCommand {
         get {
             if (_matcherChallengeCommand == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(13);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ChallengeCommand);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallengeCommand = matcher;
             }
@@ -290,7 +268,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Challenge {
         get {
             if (_matcherChallenge == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(14);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Challenge);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallenge = matcher;
             }
@@ -302,7 +280,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ChallengeDiamondReward {
         get {
             if (_matcherChallengeDiamondReward == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(15);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ChallengeDiamondReward);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallengeDiamondReward = matcher;
             }
@@ -314,7 +292,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ChallengeEffectedRide {
         get {
             if (_matcherChallengeEffectedRide == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(16);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ChallengeEffectedRide);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallengeEffectedRide = matcher;
             }
@@ -326,7 +304,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ChallengeGenerator {
         get {
             if (_matcherChallengeGenerator == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(17);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ChallengeGenerator);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallengeGenerator = matcher;
             }
@@ -338,7 +316,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ChallengeTriggerKey {
         get {
             if (_matcherChallengeTriggerKey == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(18);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ChallengeTriggerKey);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallengeTriggerKey = matcher;
             }
@@ -350,7 +328,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ChallengeXpReward {
         get {
             if (_matcherChallengeXpReward == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(19);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ChallengeXpReward);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherChallengeXpReward = matcher;
             }
@@ -362,7 +340,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> ClickBoostCounter {
         get {
             if (_matcherClickBoostCounter == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(20);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.ClickBoostCounter);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherClickBoostCounter = matcher;
             }
@@ -374,7 +352,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> CollectCurrency {
         get {
             if (_matcherCollectCurrency == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(21);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.CollectCurrency);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherCollectCurrency = matcher;
             }
@@ -386,7 +364,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> CompleteChallengeCommand {
         get {
             if (_matcherCompleteChallengeCommand == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(22);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.CompleteChallengeCommand);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherCompleteChallengeCommand = matcher;
             }
@@ -398,7 +376,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> CreateRideCommand {
         get {
             if (_matcherCreateRideCommand == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(23);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.CreateRideCommand);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherCreateRideCommand = matcher;
             }
@@ -410,7 +388,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> CurrencyStorage {
         get {
             if (_matcherCurrencyStorage == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(24);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.CurrencyStorage);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherCurrencyStorage = matcher;
             }
@@ -422,7 +400,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> DailyUpgrade {
         get {
             if (_matcherDailyUpgrade == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(25);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.DailyUpgrade);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherDailyUpgrade = matcher;
             }
@@ -434,7 +412,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> DailyUpgradeGenerator {
         get {
             if (_matcherDailyUpgradeGenerator == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(26);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.DailyUpgradeGenerator);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherDailyUpgradeGenerator = matcher;
             }
@@ -446,7 +424,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Destroy {
         get {
             if (_matcherDestroy == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(27);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Destroy);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherDestroy = matcher;
             }
@@ -458,7 +436,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> EnergyIncrease {
         get {
             if (_matcherEnergyIncrease == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(28);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.EnergyIncrease);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherEnergyIncrease = matcher;
             }
@@ -470,7 +448,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> FastForward {
         get {
             if (_matcherFastForward == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(29);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.FastForward);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherFastForward = matcher;
             }
@@ -482,7 +460,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Game {
         get {
             if (_matcherGame == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(30);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Game);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherGame = matcher;
             }
@@ -494,7 +472,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> GenerateCurrency {
         get {
             if (_matcherGenerateCurrency == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(31);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.GenerateCurrency);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherGenerateCurrency = matcher;
             }
@@ -506,7 +484,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> GlobalUpgrade {
         get {
             if (_matcherGlobalUpgrade == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(32);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.GlobalUpgrade);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherGlobalUpgrade = matcher;
             }
@@ -518,7 +496,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> GlobalUpgradePersistence {
         get {
             if (_matcherGlobalUpgradePersistence == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(33);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.GlobalUpgradePersistence);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherGlobalUpgradePersistence = matcher;
             }
@@ -527,13 +505,10 @@ public sealed class GameMatcher {
         }
     }
 
-    /// <summary>
-    /// Index 34 selects entities that carry the Id component.
-    /// </summary>
     public static Entitas.IMatcher<GameEntity> Id {
         get {
             if (_matcherId == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(34);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Id);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherId = matcher;
             }
@@ -545,7 +520,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> IdleCrowd {
         get {
             if (_matcherIdleCrowd == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(35);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.IdleCrowd);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIdleCrowd = matcher;
             }
@@ -557,7 +532,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> IdleInfo {
         get {
             if (_matcherIdleInfo == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(36);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.IdleInfo);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIdleInfo = matcher;
             }
@@ -569,7 +544,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Income {
         get {
             if (_matcherIncome == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(37);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Income);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIncome = matcher;
             }
@@ -581,7 +556,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> IncomeIncrease {
         get {
             if (_matcherIncomeIncrease == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(38);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.IncomeIncrease);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIncomeIncrease = matcher;
             }
@@ -593,7 +568,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> IncomeLevel {
         get {
             if (_matcherIncomeLevel == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(39);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.IncomeLevel);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIncomeLevel = matcher;
             }
@@ -605,7 +580,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> IncomeUpgradeCost {
         get {
             if (_matcherIncomeUpgradeCost == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(40);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.IncomeUpgradeCost);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIncomeUpgradeCost = matcher;
             }
@@ -617,7 +592,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> IngameNotification {
         get {
             if (_matcherIngameNotification == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(41);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.IngameNotification);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherIngameNotification = matcher;
             }
@@ -629,7 +604,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> InstantAutomate {
         get {
             if (_matcherInstantAutomate == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(42);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.InstantAutomate);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherInstantAutomate = matcher;
             }
@@ -638,13 +613,10 @@ public sealed class GameMatcher {
         }
     }
 
-    /// <summary>
-    /// Index 43 selects entities that carry the Level component.
-    /// </summary>
     public static Entitas.IMatcher<GameEntity> Level {
         get {
             if (_matcherLevel == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(43);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Level);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherLevel = matcher;
             }
@@ -656,7 +628,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Locked {
         get {
             if (_matcherLocked == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(44);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Locked);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherLocked = matcher;
             }
@@ -668,7 +640,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> NewChallenge {
         get {
             if (_matcherNewChallenge == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(45);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.NewChallenge);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherNewChallenge = matcher;
             }
@@ -680,7 +652,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> OfflineTime {
         get {
             if (_matcherOfflineTime == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(46);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.OfflineTime);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherOfflineTime = matcher;
             }
@@ -692,7 +664,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Period {
         get {
             if (_matcherPeriod == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(47);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Period);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPeriod = matcher;
             }
@@ -704,7 +676,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> PeriodDecrease {
         get {
             if (_matcherPeriodDecrease == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(48);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.PeriodDecrease);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPeriodDecrease = matcher;
             }
@@ -716,7 +688,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> PeriodLevel {
         get {
             if (_matcherPeriodLevel == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(49);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.PeriodLevel);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPeriodLevel = matcher;
             }
@@ -728,7 +700,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> PeriodUpgradeCost {
         get {
             if (_matcherPeriodUpgradeCost == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(50);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.PeriodUpgradeCost);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPeriodUpgradeCost = matcher;
             }
@@ -740,7 +712,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> PerkGenerator {
         get {
             if (_matcherPerkGenerator == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(51);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.PerkGenerator);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPerkGenerator = matcher;
             }
@@ -752,7 +724,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> PermanantGoldBoost {
         get {
             if (_matcherPermanantGoldBoost == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(52);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.PermanantGoldBoost);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPermanantGoldBoost = matcher;
             }
@@ -764,7 +736,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Permanent {
         get {
             if (_matcherPermanent == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(53);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Permanent);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPermanent = matcher;
             }
@@ -776,7 +748,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Player {
         get {
             if (_matcherPlayer == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(54);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Player);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPlayer = matcher;
             }
@@ -788,7 +760,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Position {
         get {
             if (_matcherPosition == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(55);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Position);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPosition = matcher;
             }
@@ -800,7 +772,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Prefab {
         get {
             if (_matcherPrefab == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(56);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Prefab);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPrefab = matcher;
             }
@@ -812,7 +784,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Prestige {
         get {
             if (_matcherPrestige == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(57);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Prestige);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPrestige = matcher;
             }
@@ -824,7 +796,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Purchasable {
         get {
             if (_matcherPurchasable == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(58);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Purchasable);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPurchasable = matcher;
             }
@@ -836,7 +808,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> PurchaseCost {
         get {
             if (_matcherPurchaseCost == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(59);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.PurchaseCost);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPurchaseCost = matcher;
             }
@@ -848,7 +820,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Purchased {
         get {
             if (_matcherPurchased == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(60);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Purchased);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherPurchased = matcher;
             }
@@ -860,7 +832,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> RemoveAds {
         get {
             if (_matcherRemoveAds == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(61);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.RemoveAds);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherRemoveAds = matcher;
             }
@@ -872,7 +844,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> RideConstruction {
         get {
             if (_matcherRideConstruction == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(62);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.RideConstruction);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherRideConstruction = matcher;
             }
@@ -884,7 +856,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> RideIncomeIncrease {
         get {
             if (_matcherRideIncomeIncrease == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(63);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.RideIncomeIncrease);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherRideIncomeIncrease = matcher;
             }
@@ -896,7 +868,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> RideIncomeIncreaseDictionary {
         get {
             if (_matcherRideIncomeIncreaseDictionary == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(64);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.RideIncomeIncreaseDictionary);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherRideIncomeIncreaseDictionary = matcher;
             }
@@ -908,7 +880,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> RideIncomeUpgradeCommand {
         get {
             if (_matcherRideIncomeUpgradeCommand == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(65);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.RideIncomeUpgradeCommand);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherRideIncomeUpgradeCommand = matcher;
             }
@@ -920,7 +892,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> RidePeriodUpgradeCommand {
         get {
             if (_matcherRidePeriodUpgradeCommand == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(66);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.RidePeriodUpgradeCommand);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherRidePeriodUpgradeCommand = matcher;
             }
@@ -932,7 +904,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Scale {
         get {
             if (_matcherScale == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(67);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Scale);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherScale = matcher;
             }
@@ -944,7 +916,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Selected {
         get {
             if (_matcherSelected == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(68);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Selected);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherSelected = matcher;
             }
@@ -956,7 +928,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Slot {
         get {
             if (_matcherSlot == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(69);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Slot);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherSlot = matcher;
             }
@@ -968,7 +940,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> SlotItem {
         get {
             if (_matcherSlotItem == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(70);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.SlotItem);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherSlotItem = matcher;
             }
@@ -980,7 +952,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> Time {
         get {
             if (_matcherTime == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(71);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.Time);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherTime = matcher;
             }
@@ -992,7 +964,7 @@ public sealed class GameMatcher {
     public static Entitas.IMatcher<GameEntity> View {
         get {
             if (_matcherView == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(72);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.View);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherView = matcher;
             }
@@ -1002,13 +974,12 @@ public sealed class GameMatcher {
     }
 
     /// <summary>
-    /// This is the highest index shown, 73. A component added to GameComponentsLookup needs its own
-    /// field and property here with the matching index.
+    /// A component added to GameComponentsLookup needs its own field and property here.
     /// </summary>
     public static Entitas.IMatcher<GameEntity> VisitorRush {
         get {
             if (_matcherVisitorRush == null) {
-                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(73);
+                var matcher = (Entitas.Matcher<GameEntity>)Entitas.Matcher<GameEntity>.AllOf(GameComponentsLookup.VisitorRush);
                 matcher.componentNames = GameComponentsLookup.componentNames;
                 _matcherVisitorRush = matcher;
             }

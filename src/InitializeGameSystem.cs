@@ -96,7 +96,7 @@ public class InitializeGameSystem : IInitializeSystem
         {
             attractionLevels.Add(configEntity.id.value, 1);
             index++;
-            if (index >= 9)
+            if (index >= Constants.Game.INITIAL_UNLOCKED_RIDES)
                 break;
         }
         playerEntity.AddAttractionLevels(attractionLevels);

@@ -180,7 +180,7 @@ public static class PerkUtils
             if (perkConfig.perk.type.Equals("slot"))
             {
                 // A slot perk only qualifies once at least 9 + its value rides are unlocked.
-                if (gameContext.playerEntity.attractionLevels.dict.Count < 9 + int.Parse(perkConfig.perk.value))
+                if (gameContext.playerEntity.attractionLevels.dict.Count < Constants.Game.INITIAL_UNLOCKED_RIDES + int.Parse(perkConfig.perk.value))
                 {
                     continue;
                 }

@@ -63,7 +63,7 @@ public class PickPerkPopup : Menu
             perks = new List<PerkData>();
 
             PerkData previousPerk = null;
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Constants.Game.NUMBER_OF_PERKS; i++)
             {
                 // Passes the first pick in, presumably so the second draw differs from it.
                 var selectedPerk = PerkUtils.GetRandomPrestigePerk(previousPerk);

@@ -80,7 +80,7 @@ public class PurchaseSlotInputController : IInputController {
         currentPos.z = 0f;
 
         double deltaDistance = Vector3.Distance(currentPos, startPos);
-        if (deltaDistance >= 0.2f) // Treshold
+        if (deltaDistance >= Constants.Input.DRAG_THRESHOLD)
             return true;
         return false;
     }

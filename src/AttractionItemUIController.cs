@@ -27,7 +27,7 @@ public class AttractionItemUIController : MonoBehaviour
     {
 		this.entity = entity;
 
-        double cost = AttractionUtils.GetPurchaseCost(entity.id.value);
+        double purchaseCost = AttractionUtils.GetPurchaseCost(entity.id.value);
 		bool isUnlocked = AttractionUtils.IsUnlocked(entity.id.value);
 		lockedImage.gameObject.SetActive(!isUnlocked);
 		rideImage.gameObject.SetActive(isUnlocked);
@@ -35,7 +35,7 @@ public class AttractionItemUIController : MonoBehaviour
 
 		// Both buttons share this condition, so a locked ride can never be bought even with enough
 		// gold.
-		bool interactable = PlayerUtils.HasCurrency("gold", cost) && isUnlocked;
+		bool interactable = PlayerUtils.HasCurrency("gold", purchaseCost) && isUnlocked;
 		if(interactable)
 			buyButton.GetComponent<Image>().sprite = buttonEnableSprite;
 		else
@@ -45,7 +45,7 @@ public class AttractionItemUIController : MonoBehaviour
 		title.text = isUnlocked ? entity.info.title : string.Empty;
         
 		// Show cost or Locked
-		this.cost.text = isUnlocked ? CurrencyUtils.Minify(cost) + " <sprite name=\"gold\">" : "LOCKED";
+		cost.text = isUnlocked ? CurrencyUtils.Minify(purchaseCost) + " <sprite name=\"gold\">" : "LOCKED";
 
 		buyButton.interactable = interactable;
 		button.interactable = interactable;

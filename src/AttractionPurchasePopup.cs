@@ -129,10 +129,10 @@ public class AttractionPurchasePopup : Menu
         
         // Two challenge commands are issued: one for the specific ride and one for any ride
         // purchase.
-        var additionalEntity = Contexts.sharedInstance.game.CreateEntity();
-        additionalEntity.AddChallengeCommand("purchase_" + id, 1);
-        var additionalEntity2 = Contexts.sharedInstance.game.CreateEntity();
-        additionalEntity2.AddChallengeCommand("purchase_ride", 1);
+        var rideChallengeCommand = Contexts.sharedInstance.game.CreateEntity();
+        rideChallengeCommand.AddChallengeCommand("purchase_" + id, 1);
+        var anyRideChallengeCommand = Contexts.sharedInstance.game.CreateEntity();
+        anyRideChallengeCommand.AddChallengeCommand("purchase_ride", 1);
     }
     
 

@@ -27,10 +27,10 @@ public class AttractionViewController : ViewController
     /// The UI is created once per controller and reused across Show and Reset cycles.
     /// </summary>
     private void Awake() {
-        var uiController = Instantiate(uiPrefab);
-        uiController.transform.SetParent(transform);
-        uiController.transform.position = new Vector3(0f, -1.8f, 0f);
-        this.uiController = uiController.GetComponent<AttractionWorldUIController>();
+        var uiObject = Instantiate(uiPrefab);
+        uiObject.transform.SetParent(transform);
+        uiObject.transform.position = new Vector3(0f, -1.8f, 0f);
+        uiController = uiObject.GetComponent<AttractionWorldUIController>();
     }
 
     /// <summary>
@@ -128,7 +128,7 @@ public class AttractionViewController : ViewController
         }
         else if (goldAnimTimer > GOLD_ANIM_TIME_LIMIT)
         {
-            var offlineGainCurvePoint = Contexts.sharedInstance.config.upgradeBoostEntity.upgradeBoost.minimumPeriod;
+            var minimumPeriod = Contexts.sharedInstance.config.upgradeBoostEntity.upgradeBoost.minimumPeriod;
 
             FloatingText.Instance.Create("<sprite name=\"gold\">", null, transform.position, 0.6f, 80, 1.4f, null, null, 50, TextAlignmentOptions.Center, null, null, false, true, false);
 

@@ -276,7 +276,7 @@ public class AttractionWorldUIController : MonoBehaviour
             // The new model is reset to the parent's origin and to unit scale, so it picks up the
             // mirroring applied to the parent in SetEntity.
             ConfigEntity configEntity = ConfigManager.GetConfigEntity(entity.attendant.id);
-            GameObject go = ObjectPool.GetInstance().GetObject(configEntity.prefab.name) as GameObject;
+            GameObject go = ObjectPool.GetInstance().GetObject(configEntity.prefab.name);
             go.transform.SetParent(automateEnabledGO.transform);
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
@@ -373,7 +373,7 @@ public class AttractionWorldUIController : MonoBehaviour
 
             // A ratio of zero at the next level means the upgrade finishes a boost bar. That case
             // shows a BOOST label at the bar instead of a plain gain at the button.
-            var lastBoostAmount = AttractionUtils.GetIncomeUpgradeBoostRatio(entity.incomeLevel.value+1);
+            var nextLevelBoostRatio = AttractionUtils.GetIncomeUpgradeBoostRatio(entity.incomeLevel.value+1);
 
             var currentIncome = AttractionUtils.GetIncome(entity.id.value, entity.incomeLevel.value);
             var nextIncome = AttractionUtils.GetIncome(entity.id.value, entity.incomeLevel.value+1);
@@ -385,7 +385,7 @@ public class AttractionWorldUIController : MonoBehaviour
                 value *= entity.attendant.effectValue;
             }
 
-            if (Mathf.Approximately(lastBoostAmount, 0))
+            if (Mathf.Approximately(nextLevelBoostRatio, 0))
             {
                 UIUtils.ShowBoostFloatingText(string.Format("+{0}{1} {2}", CurrencyUtils.Minify(value), "<sprite name=\"gold\">", "BOOST"), incomeImageBar.transform.position);
             }
@@ -424,7 +424,7 @@ public class AttractionWorldUIController : MonoBehaviour
             periodBoostButton.GetComponent<GGTween>().Run("pulse");
 
 
-            var lastBoostAmount = AttractionUtils.GetPeriodUpgradeBoostRatio(entity.periodLevel.value+1);
+            var nextLevelBoostRatio = AttractionUtils.GetPeriodUpgradeBoostRatio(entity.periodLevel.value+1);
 
             var currentPeriod = AttractionUtils.GetPeriod(entity.id.value, entity.periodLevel.value);
             var nextPeriod = AttractionUtils.GetPeriod(entity.id.value, entity.periodLevel.value+1);
@@ -438,7 +438,7 @@ public class AttractionWorldUIController : MonoBehaviour
             
             
 
-            if (Mathf.Approximately(lastBoostAmount, 0))
+            if (Mathf.Approximately(nextLevelBoostRatio, 0))
             {
             UIUtils.ShowBoostFloatingText(string.Format("{0:0.##}s {1}", value, "BOOST"), periodImageBar.transform.position);
             }
@@ -626,34 +626,34 @@ public class AttractionWorldUIController : MonoBehaviour
 
         if (entity != null && value && entity.hasAttendant)
         {
-            var attendantEntity = ConfigManager.GetConfigEntity(entity.attendant.id);
-            var rideEntity = ConfigManager.GetConfigEntity(entity.id.value);
+            var attendantConfig = ConfigManager.GetConfigEntity(entity.attendant.id);
+            var rideConfig = ConfigManager.GetConfigEntity(entity.id.value);
 
             // "*x*" in the description is replaced by the effect as a whole percent, truncated.
             // For example, 0.257 becomes 25.
-            if (attendantEntity.info.description.Contains("*x*"))
+            if (attendantConfig.info.description.Contains("*x*"))
             {
-                currentAttendantInfo.text = attendantEntity.info.description.Replace("*x*", ((int)(entity.attendant.effectValue * 100)).ToString());
+                currentAttendantInfo.text = attendantConfig.info.description.Replace("*x*", ((int)(entity.attendant.effectValue * 100)).ToString());
             }
             else
             {
-                currentAttendantInfo.text = attendantEntity.info.description;
+                currentAttendantInfo.text = attendantConfig.info.description;
             }
-            currentAttendantName.text = attendantEntity.info.title;
-            currentAtttendantImage.sprite = SpriteLoader.GetSprite(attendantEntity.info.sprite);
+            currentAttendantName.text = attendantConfig.info.title;
+            currentAtttendantImage.sprite = SpriteLoader.GetSprite(attendantConfig.info.sprite);
 
             // The basic attendant1 can only be upgraded with gold. Any other attendant can only be
             // re-rolled.
             attendantUpgradeButtonContainer.gameObject.SetActive(entity.attendant.id.Equals("attendant1"));
             attendantRerollButtonContainer.gameObject.SetActive(!entity.attendant.id.Equals("attendant1"));
             
-            var cost = rideEntity.automateUpgradeCost.value;
+            var cost = rideConfig.automateUpgradeCost.value;
             attendantUpgradeButtonText.text = "Upgrade? <sprite name=\"gold\">" + CurrencyUtils.Minify(cost);
             attendantUpgradeButton.interactable = PlayerUtils.HasCurrency("gold", cost);
             
             // The diamond cost grows with the number of attendants bought. For example, with a
             // base of 10, a scaler of 2 and 3 bought, the cost is 10 + 2^3 = 18.
-            var rerollCost = rideEntity.automateUpgradeCost.diamondCost + Mathf.Pow(rideEntity.automateUpgradeCost.diamondScaler, entity.attendant.boughtCount);
+            var rerollCost = rideConfig.automateUpgradeCost.diamondCost + Mathf.Pow(rideConfig.automateUpgradeCost.diamondScaler, entity.attendant.boughtCount);
             attendantRerollDiamondButtonText.text = "<sprite name=\"diamond\">" + CurrencyUtils.Minify(rerollCost);
             attendantRerollDiamondButton.interactable = PlayerUtils.HasCurrency("diamond", rerollCost);
 
@@ -743,8 +743,8 @@ public class AttractionWorldUIController : MonoBehaviour
 
     void OnAttendantUpgradeButtonClicked()
     {
-        var rideEntity = ConfigManager.GetConfigEntity(entity.id.value);
-        var cost = rideEntity.automateUpgradeCost.value;
+        var rideConfig = ConfigManager.GetConfigEntity(entity.id.value);
+        var cost = rideConfig.automateUpgradeCost.value;
         if (PlayerUtils.HasCurrency("gold", cost))
         {
             PlayerUtils.SpendCurrency("gold", cost);
@@ -807,8 +807,8 @@ public class AttractionWorldUIController : MonoBehaviour
 
     void OnAttendantRerollDiamondClicked()
     {
-        var rideEntity = ConfigManager.GetConfigEntity(entity.id.value);
-        var cost = rideEntity.automateUpgradeCost.diamondCost + Mathf.Pow(rideEntity.automateUpgradeCost.diamondScaler, entity.attendant.boughtCount);
+        var rideConfig = ConfigManager.GetConfigEntity(entity.id.value);
+        var cost = rideConfig.automateUpgradeCost.diamondCost + Mathf.Pow(rideConfig.automateUpgradeCost.diamondScaler, entity.attendant.boughtCount);
         if (PlayerUtils.HasCurrency("diamond", cost))
         {
             PlayerUtils.SpendCurrency("diamond", cost);
@@ -852,8 +852,8 @@ public class AttractionWorldUIController : MonoBehaviour
 
     void UpdateButtonStatus(object obj)
     {
-        var playerEntity = Contexts.sharedInstance.game;
-        if (playerEntity.isPlayer)
+        var gameContext = Contexts.sharedInstance.game;
+        if (gameContext.isPlayer)
         {
             UpdatePeriodButton();
             UpdateIncomeButton();

@@ -41,20 +41,20 @@ public class BoostPowerupPopup : Menu
     /// </summary>
     private void Update()
     {
-        GameContext hasBoostPowerup = Contexts.sharedInstance.game;
-        infoContainer.gameObject.SetActive(!hasBoostPowerup.hasBoostPowerup);
-        infoContainerWithActiveBooster.gameObject.SetActive(hasBoostPowerup.hasBoostPowerup);
-        buttonInfoContainer.gameObject.SetActive(!hasBoostPowerup.hasBoostPowerup);
-        buttonInfoContainerWithActiveBooster.gameObject.SetActive(hasBoostPowerup.hasBoostPowerup);
-        if (hasBoostPowerup.hasBoostPowerup)
+        GameContext gameContext = Contexts.sharedInstance.game;
+        infoContainer.gameObject.SetActive(!gameContext.hasBoostPowerup);
+        infoContainerWithActiveBooster.gameObject.SetActive(gameContext.hasBoostPowerup);
+        buttonInfoContainer.gameObject.SetActive(!gameContext.hasBoostPowerup);
+        buttonInfoContainerWithActiveBooster.gameObject.SetActive(gameContext.hasBoostPowerup);
+        if (gameContext.hasBoostPowerup)
         {
-            var timespan = TimeSpan.FromSeconds(hasBoostPowerup.boostPowerup.timer);
+            var timespan = TimeSpan.FromSeconds(gameContext.boostPowerup.timer);
             timeText.text = UIUtils.FormatTime(timespan);
         }
 
-        rewardedButton.gameObject.SetActive(hasBoostPowerup.activateBoostPowerup.value <= 0);
-        claimButton.gameObject.SetActive(hasBoostPowerup.activateBoostPowerup.value > 0);
-        closeButton.gameObject.SetActive(!isRewardedLoading && hasBoostPowerup.activateBoostPowerup.value <= 0);
+        rewardedButton.gameObject.SetActive(gameContext.activateBoostPowerup.value <= 0);
+        claimButton.gameObject.SetActive(gameContext.activateBoostPowerup.value > 0);
+        closeButton.gameObject.SetActive(!isRewardedLoading && gameContext.activateBoostPowerup.value <= 0);
     }
 
     protected override void OnBeforeAppear()

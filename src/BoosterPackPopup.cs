@@ -113,7 +113,7 @@ public class BoosterPackPopup : Menu
             var product = store.GetProductWithID(cfgEntity.iAP.key);
             // A product missing from the store shows "Error" but leaves the button enabled.
             if (product != null)
-                priceText.text = product.Value.priceText.ToString();
+                priceText.text = product.Value.priceText;
             else
                 priceText.text = "Error";
         }

@@ -11,7 +11,7 @@ public class CameraInputController : IInputController {
     float cameraStartPositionY;
     Vector2 worldDelta;
     Vector2 lastFingerWorldPosition;
-    bool fingerMoved;
+    bool isGliding;
     float floatSpeed;
     List<float> yThresholds;
     public CameraInputController() {
@@ -28,7 +28,7 @@ public class CameraInputController : IInputController {
         cameraStartPositionY = Camera.main.transform.position.y;
         worldDelta = Vector2.zero;
         lastFingerWorldPosition = InputUtils.GetWorldPosition(finger);
-        fingerMoved = false;
+        isGliding = false;
         currentFingerIndex = finger.Index;
     }
 
@@ -38,7 +38,7 @@ public class CameraInputController : IInputController {
         }
 
         // Glide stays off while the finger is still down and only starts on release.
-        fingerMoved = false;
+        isGliding = false;
 
         worldDelta = (Vector2)InputUtils.GetWorldPosition(finger) - lastFingerWorldPosition;
        
@@ -51,7 +51,7 @@ public class CameraInputController : IInputController {
         if (finger.Index != currentFingerIndex) {
             return;
         }
-        fingerMoved = true;
+        isGliding = true;
         // Each release restarts the glide at full drag speed.
         floatSpeed = 1f;
     }
@@ -59,8 +59,8 @@ public class CameraInputController : IInputController {
     void CheckBounds() {
         // The limit only moves up after nine unlocked rides: 9 or fewer use index 0, and 11 use
         // index 2. This throws if no slot has a cost.
-        int y = Mathf.Clamp(AttractionUtils.GetAmountOfUnlockedRides() - Constants.Game.INITIAL_UNLOCKED_RIDES, 0, yThresholds.Count - 1);
-        float yThreshold = yThresholds[y];
+        int thresholdIndex = Mathf.Clamp(AttractionUtils.GetAmountOfUnlockedRides() - Constants.Game.INITIAL_UNLOCKED_RIDES, 0, yThresholds.Count - 1);
+        float yThreshold = yThresholds[thresholdIndex];
 
         var cameraPos = Camera.main.transform.position;
         if (cameraPos.y > yThreshold) {
@@ -72,7 +72,7 @@ public class CameraInputController : IInputController {
     }
 
     public void Update() {
-        if (fingerMoved) {
+        if (isGliding) {
             if(Mathf.Abs(worldDelta.y) > 0.05f) {
                 // Each frame the glide falls to 1/1.1 of its previous speed. It stops once the
                 // last drag delta is 0.05 or less in size.

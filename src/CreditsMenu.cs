@@ -40,7 +40,7 @@ public class CreditsMenu : Menu
     {
         base.OnAfterAppear();
         // Handle is kept so the pending call can be cancelled if the menu closes before it fires.
-        tween = LeanTween.delayedCall(0.1f, LoadCredits);
+        tween = LeanTween.delayedCall(0.1f, StartCreditsScroll);
     }
 
     protected override void OnBeforeDisappear()
@@ -52,7 +52,7 @@ public class CreditsMenu : Menu
         LeanTween.cancel(credits.gameObject);
     }
 
-    void LoadCredits()
+    void StartCreditsScroll()
     {
         credits.gameObject.SetActive(true);
         // Scrolls to Y 60 over 20 seconds.

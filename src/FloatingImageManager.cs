@@ -48,13 +48,12 @@ public class FloatingImageManager : MonoBehaviour {
             FloatingImageObject obj = GetObject(id);
             obj.transform.position = start;
             obj.gameObject.SetActive(true);
-            string idT = id;
             obj.GetComponent<FloatingImageObject>().Set(obj.transform.localPosition, target.transform.localPosition, (o) => {
                 UIBind.Instance.Set(dict[id].onCompleteAction, true);
                 // The object goes back to its pool only after its destroyDelay has passed in real
                 // time.
                 Util.CallRealTimeDelayed(o.destroyDelay, () => {
-                    pools[idT].Add(o);
+                    pools[id].Add(o);
                     o.gameObject.SetActive(false);
                 });
             });

@@ -85,21 +85,21 @@ public class FloatingText : ScriptableObject
         }
             
 
-        TextMeshProUGUI g = container.GetComponent<TextMeshProUGUI>();
+        TextMeshProUGUI textMesh = container.GetComponent<TextMeshProUGUI>();
 
-        g.font = fontToUse ?? (isCJK ? defaultCJKFont : defaultFont);
-        g.color = fontColor.HasValue ? fontColor.Value : defaultColor;
-        g.fontSize = fontSize;
-        g.fontSizeMax = 250.0f;
-        g.fontSizeMin = 14.0f;
+        textMesh.font = fontToUse ?? (isCJK ? defaultCJKFont : defaultFont);
+        textMesh.color = fontColor.HasValue ? fontColor.Value : defaultColor;
+        textMesh.fontSize = fontSize;
+        textMesh.fontSizeMax = 250.0f;
+        textMesh.fontSizeMin = 14.0f;
         
         // Null or empty text shows "ERROR" so a popup is never blank.
-        g.text = String.IsNullOrEmpty(textToShow) ? "ERROR" : textToShow;
+        textMesh.text = String.IsNullOrEmpty(textToShow) ? "ERROR" : textToShow;
 
-        g.alignment = alignment;
+        textMesh.alignment = alignment;
 
         //Text shouldn't block future interactions, this may need to be true if you wish to disable interaction while text is displayed
-        g.raycastTarget = false;
+        textMesh.raycastTarget = false;
 
         try
         {

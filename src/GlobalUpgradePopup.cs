@@ -208,7 +208,7 @@ public class GlobalUpgradePopup : Menu
     {
         string id = string.Empty;
         double value = 0;
-        string temp = string.Empty;
+        string title = string.Empty;
         string icon = string.Empty;
 
         if (entity.hasEnergyIncrease)
@@ -234,7 +234,7 @@ public class GlobalUpgradePopup : Menu
             value = entity.rideIncomeIncrease.value;
             // For ride upgrades the affected ride's title and sprite replace the defaults; the
             // sprite is kept only when non-empty, else the notification config image is used.
-            temp = ConfigManager.GetConfigEntity(entity.rideIncomeIncrease.effected).info.title;
+            title = ConfigManager.GetConfigEntity(entity.rideIncomeIncrease.effected).info.title;
             icon = ConfigManager.GetConfigEntity(entity.rideIncomeIncrease.effected).info.sprite;
         }
         // If the entity has none of the four effects, id stays empty and that config lookup is
@@ -247,7 +247,7 @@ public class GlobalUpgradePopup : Menu
         }
         // Fractions are shown as percentages: 0.25 becomes 25 in the "*x*" placeholder.
         value *= 100;
-        IngameNotificationSystem.CreateIngameNotification(temp, icon, notificationText.Replace("*x*", value.ToString()), config.notificationInfo.time);
+        IngameNotificationSystem.CreateIngameNotification(title, icon, notificationText.Replace("*x*", value.ToString()), config.notificationInfo.time);
     }
 
     void OnToggleTabs()
@@ -436,12 +436,12 @@ public class GlobalUpgradePopup : Menu
         UIUtils.UpdateIdleInfo();
 
         // Each challenge command goes on its own new entity, one per command.
-        GameEntity temp = Contexts.sharedInstance.game.CreateEntity();
+        GameEntity commandEntity = Contexts.sharedInstance.game.CreateEntity();
         // Period boost is a multiplier below one, so its reciprocal is reported as a speed factor:
         // 0.5 gives 2.
-        temp.AddChallengeCommand("reach_time_multiplier", 1 / AttractionUtils.GetGlobalPeriodBoostValue());
-        temp = Contexts.sharedInstance.game.CreateEntity();
-        temp.AddChallengeCommand("reach_income_multiplier", AttractionUtils.GetGlobalIncomeBoostValue());
+        commandEntity.AddChallengeCommand("reach_time_multiplier", 1 / AttractionUtils.GetGlobalPeriodBoostValue());
+        commandEntity = Contexts.sharedInstance.game.CreateEntity();
+        commandEntity.AddChallengeCommand("reach_income_multiplier", AttractionUtils.GetGlobalIncomeBoostValue());
     }
 
     void InitialState()

@@ -7,12 +7,12 @@ using System;
 /// </summary>
 public class NonTypedInputController {
     public bool shouldRun;
-    public Func<LeanFinger, bool> func;
+    public Func<LeanFinger, bool> predicate;
     public IInputController controller;
 
-    public NonTypedInputController(Func<LeanFinger, bool> func, IInputController controller) {
+    public NonTypedInputController(Func<LeanFinger, bool> predicate, IInputController controller) {
         this.controller = controller;
-        this.func = func;
+        this.predicate = predicate;
     }
 }
 
@@ -61,7 +61,7 @@ public class InputController {
 			foreach (var controller in nontypedControllers) {
 				// The predicate is checked once per touch, and that result decides the drag and up
 				// calls for the rest of the gesture.
-				controller.shouldRun = controller.func(finger);
+				controller.shouldRun = controller.predicate(finger);
 				if(controller.shouldRun)
 					controller.controller.OnFingerDown(finger);
 			}

@@ -29,11 +29,11 @@ public class ListController : MonoBehaviour {
 		return e;
 	}
 
-	void ReturnElement(GameObject i) {
-		i.SetActive(false);
-		pooledListElements.Add(i);
+	void ReturnElement(GameObject element) {
+		element.SetActive(false);
+		pooledListElements.Add(element);
 		// Parked elements go to the end so active ones keep their order at the top.
-		i.transform.SetAsLastSibling();
+		element.transform.SetAsLastSibling();
 	}
 
 	public List<GameObject> GetElements() {

@@ -45,18 +45,18 @@ public class PrestigeCompletedPopup : Menu
 		if (perks.Count > 0)
 		{
 			PerkData perkData = perks[0];
-			string text = string.Empty;
+			string title = string.Empty;
 			if (ConfigManager.GetConfigEntity(perkData.id).perk.type.Equals("ride"))
 			{
-				string[] array = ConfigManager.GetConfigEntity(perkData.id).info.title.Split('|');
-				text = ((AttractionUtils.GetRideLevel(perkData.rideId) <= 0) ? array[0] : array[1]);
-				text += ConfigManager.GetConfigEntity(perkData.rideId).info.title;
+				string[] rideTitles = ConfigManager.GetConfigEntity(perkData.id).info.title.Split('|');
+				title = ((AttractionUtils.GetRideLevel(perkData.rideId) <= 0) ? rideTitles[0] : rideTitles[1]);
+				title += ConfigManager.GetConfigEntity(perkData.rideId).info.title;
 			}
 			else
 			{
-				text = ConfigManager.GetConfigEntity(perkData.id).info.title;
+				title = ConfigManager.GetConfigEntity(perkData.id).info.title;
 			}
-			this.text.text = text;
+			text.text = title;
 			// A perk tied to a ride shows the ride's sprite, otherwise the perk's own.
 			image.sprite = ((string.IsNullOrEmpty(perkData.rideId)) ? SpriteLoader.GetSprite(ConfigManager.GetConfigEntity(perkData.id).info.sprite) : SpriteLoader.GetSprite(ConfigManager.GetConfigEntity(perkData.rideId).info.sprite));
 			perks.Remove(perkData);

@@ -57,7 +57,7 @@ public class PurchaseSlotInputController : IInputController {
             Debug.Log(Main.Instance.menuManager.GetPresentingPopup());
             // A release 0.2 world units or more from the start counts as a camera drag and opens
             // no popup.
-            if (!DragTreshold(finger.StartScreenPosition, finger.ScreenPosition))
+            if (!IsDrag(finger.StartScreenPosition, finger.ScreenPosition))
             {
                 // Stops the popup and its tutorial step from opening twice while it is already
                 // shown.
@@ -70,7 +70,7 @@ public class PurchaseSlotInputController : IInputController {
         }
 	}
 
-    private bool DragTreshold(Vector2 startScreenPosition, Vector2 currentScreenPosition)
+    private bool IsDrag(Vector2 startScreenPosition, Vector2 currentScreenPosition)
     {
         // Screen points are compared in world space, so the threshold follows the camera zoom.
         var startPos = UnityEngine.Camera.main.ScreenToWorldPoint(startScreenPosition);

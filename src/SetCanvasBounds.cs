@@ -25,14 +25,13 @@ public class SetCanvasBounds : MonoBehaviour
     private void Start()
     {
         canvas = GetComponent<RectTransform>();
-        // r1 is the reference aspect and r2 the device aspect. On a narrower device the size grows
-        // by r1/r2 to keep the reference width visible. For 1080x1920 on 1080x2340, size 5 becomes
-        // about 6.09. It never shrinks.
-        float r1 = GetComponent<CanvasScaler>().referenceResolution.x / GetComponent<CanvasScaler>().referenceResolution.y;
-        float r2 = (float)Screen.width / Screen.height;
-        Debug.Log(r1 + " " + r2);
-        Debug.Log(Camera.main.orthographicSize * r1 / r2);
-        Camera.main.orthographicSize = Mathf.Max(Camera.main.orthographicSize * r1 / r2,Camera.main.orthographicSize);
+        // On a narrower device the size grows by referenceAspect/deviceAspect to keep the reference
+        // width visible. For 1080x1920 on 1080x2340, size 5 becomes about 6.09. It never shrinks.
+        float referenceAspect = GetComponent<CanvasScaler>().referenceResolution.x / GetComponent<CanvasScaler>().referenceResolution.y;
+        float deviceAspect = (float)Screen.width / Screen.height;
+        Debug.Log(referenceAspect + " " + deviceAspect);
+        Debug.Log(Camera.main.orthographicSize * referenceAspect / deviceAspect);
+        Camera.main.orthographicSize = Mathf.Max(Camera.main.orthographicSize * referenceAspect / deviceAspect,Camera.main.orthographicSize);
 
     }
 

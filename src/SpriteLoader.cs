@@ -43,11 +43,11 @@ public class SpriteLoader : ScriptableObject {
     public static Sprite GetSprite(string path)
 	{
 		// Expects "loaderId@key" with at least one '@'. Anything after a second '@' is ignored.
-		string[] test = path.Split('@');
-		SpriteLoader ss = Instance(test[0]);
-		if (ss != null)
+		string[] parts = path.Split('@');
+		SpriteLoader loader = Instance(parts[0]);
+		if (loader != null)
 		{
-			return ss.Get(test[1]);
+			return loader.Get(parts[1]);
 		}
 		return null;
 	}

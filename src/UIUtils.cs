@@ -92,11 +92,11 @@ public static class UIUtils
 
     public static void ShowUpgradeFloatingText(string text, Vector3 position)
     {
-        FloatingText.Instance.Create(text, null, (Vector3?)position, 1.4f, 120, 1.3f, null, null, 40);
+        FloatingText.Instance.Create(text, null, position, 1.4f, 120, 1.3f, null, null, 40);
     }
 
     public static void ShowBoostFloatingText(string text, Vector3 position)
     {
-        FloatingText.Instance.Create(text, null, (Vector3?)position, 1.4f, 120, 1.4f, null, null, 50);
+        FloatingText.Instance.Create(text, null, position, 1.4f, 120, 1.4f, null, null, 50);
     }
 }

@@ -23,7 +23,7 @@ public class ViewSystem : ReactiveSystem<GameEntity>, IInitializeSystem {
         IGroup<GameEntity> group = _context.GetGroup(GameMatcher.View);
         // Cleanup hangs on the View group rather than on entity destruction, so removing only the
         // View also returns the object to the pool.
-        group.OnEntityRemoved += LoadedGroup_OnEntityRemoved;
+        group.OnEntityRemoved += ViewGroup_OnEntityRemoved;
     }
 
     protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)
@@ -60,12 +60,12 @@ public class ViewSystem : ReactiveSystem<GameEntity>, IInitializeSystem {
         }
     }
 
-    void LoadedGroup_OnEntityRemoved(IGroup group, Entity entity, int index, IComponent component)
+    void ViewGroup_OnEntityRemoved(IGroup group, Entity entity, int index, IComponent component)
     {
         // The removed component is the one passed in, so the controller is still reachable after
         // the entity has lost its View.
-        ViewComponent viewController = (ViewComponent)component;
-        viewController.controller.Reset();
-        ObjectPool.GetInstance().ReturnObject(viewController.controller.gameObject);
+        ViewComponent viewComponent = (ViewComponent)component;
+        viewComponent.controller.Reset();
+        ObjectPool.GetInstance().ReturnObject(viewComponent.controller.gameObject);
     }
 }

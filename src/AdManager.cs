@@ -53,9 +53,7 @@ public class AdManager : IProvider{
 	IEnumerator loadAdsCoroutine(float waitTime)
 	{
 		// Runs for as long as its host keeps the coroutine alive.
-		bool forever = true;
-
-		while (forever)
+		while (true)
 		{
 			PrepareInterstitial();
 			PrepareRewardedVideo();
@@ -84,13 +82,11 @@ public class AdManager : IProvider{
 		{
 			return false;
 		}
-		var can = GameServices.Advertising.CanShowInterstitial("INTERSTITIAL");
-		return can;
+		return GameServices.Advertising.CanShowInterstitial("INTERSTITIAL");
 	}
 
 	public bool CanShowRewardedVideo(){
-		var can = GameServices.Advertising.CanShowRewardedVideo("REWARDED_VID");
-		return can;
+		return GameServices.Advertising.CanShowRewardedVideo("REWARDED_VID");
 	}
 
 	public void PrepareInterstitial()
@@ -241,7 +237,7 @@ public class AdManager : IProvider{
 		}
 	}
 
-	private string LogAdEventData(AdEventData adEventData)
+	private string FormatAdEventData(AdEventData adEventData)
 	{
 		string data = adEventData.adUnitInfo + "; " + adEventData.networkName + "\n";
 		if (adEventData.networkData != null)

@@ -13,9 +13,9 @@ public static class AdjustEventUtils {
 
     #region Logic
     public static void OnLaunch() {
-        string time = GameServices.DataProvider.GetSaveCreateDate();
+        string saveCreateDate = GameServices.DataProvider.GetSaveCreateDate();
         // With no save date yet, the age is zero and no milestone fires.
-        DateTime createDate = (time == null) ? DateTime.Now : DateTime.Parse(time);
+        DateTime createDate = (saveCreateDate == null) ? DateTime.Now : DateTime.Parse(saveCreateDate);
 
         double howmanyDaysPassed = (DateTime.Now - createDate).TotalDays;
 

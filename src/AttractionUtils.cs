@@ -35,8 +35,7 @@ public static class AttractionUtils
         var configEntity = ConfigManager.GetConfigEntity(id);
         var mod = configEntity.incomeUpgradeCost.modifier;
         var startValue = configEntity.incomeUpgradeCost.value;
-        var value = startValue * Math.Pow(mod, level - 1);
-        return value;
+        return startValue * Math.Pow(mod, level - 1);
     }
 
     /// <summary>
@@ -59,8 +58,7 @@ public static class AttractionUtils
         var configEntity = ConfigManager.GetConfigEntity(id);
         var mod = configEntity.periodUpgradeCost.modifier;
         var startValue = configEntity.periodUpgradeCost.value;
-        var value = startValue * Math.Pow(mod, level - 1);
-        return value;
+        return startValue * Math.Pow(mod, level - 1);
     }
 
     /// <summary>
@@ -87,13 +85,12 @@ public static class AttractionUtils
         GameEntity global = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
 
-        GameEntity global_p = gameContext.GetGroup(GameMatcher
+        GameEntity permanentGlobal = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence, GameMatcher.Permanent)).GetEntities()[0];
 
         // Period decreases combine by multiplying, while income increases add. So 0.9 and 0.8 give
         // 0.72.
-        var mult = global.periodDecrease.value*global_p.periodDecrease.value;
-        return mult;
+        return global.periodDecrease.value * permanentGlobal.periodDecrease.value;
     }
 
     static double GetDailyPeriodUpgradeMultipliers(string id)
@@ -101,9 +98,7 @@ public static class AttractionUtils
         var dailyUpgradeEntity = UpgradeUtils.GetDailyUpgradeEntity();
         // Gives 1 when there is no daily upgrade, or when it is inactive or has no period
         // decrease, so the product is unchanged.
-        var mult = dailyUpgradeEntity!=null && dailyUpgradeEntity.dailyUpgrade.isActive && dailyUpgradeEntity.hasPeriodDecrease ? dailyUpgradeEntity.periodDecrease.value : 1;
-        
-        return mult;
+        return dailyUpgradeEntity != null && dailyUpgradeEntity.dailyUpgrade.isActive && dailyUpgradeEntity.hasPeriodDecrease ? dailyUpgradeEntity.periodDecrease.value : 1;
     }
 
     /// <summary>
@@ -172,18 +167,18 @@ public static class AttractionUtils
         GameEntity global = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
 
-        GameEntity global_p = gameContext.GetGroup(GameMatcher
+        GameEntity permanentGlobal = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence, GameMatcher.Permanent)).GetEntities()[0];
 
         // Additive bonuses that start from 1. Global increases of 0.5 and 0.25 give 1.75.
         // Ride-specific entries are then added only when the dictionary has this id.
-        var mult = global.incomeIncrease.value + global_p.incomeIncrease.value + 1;
+        var mult = global.incomeIncrease.value + permanentGlobal.incomeIncrease.value + 1;
         
         mult += global.rideIncomeIncreaseDictionary.values.ContainsKey(id)
             ? global.rideIncomeIncreaseDictionary.values[id]
             : 0;
-        mult += global_p.rideIncomeIncreaseDictionary.values.ContainsKey(id)
-            ? global_p.rideIncomeIncreaseDictionary.values[id]
+        mult += permanentGlobal.rideIncomeIncreaseDictionary.values.ContainsKey(id)
+            ? permanentGlobal.rideIncomeIncreaseDictionary.values[id]
             : 0;
         
         return mult;
@@ -280,18 +275,17 @@ public static class AttractionUtils
         GameEntity global = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
 
-        GameEntity global_p = gameContext.GetGroup(GameMatcher
+        GameEntity permanentGlobal = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence, GameMatcher.Permanent)).GetEntities()[0];
 
-        var mult = global.periodDecrease.value*global_p.periodDecrease.value;
+        var mult = global.periodDecrease.value*permanentGlobal.periodDecrease.value;
         var dailyUpgradeEntity = UpgradeUtils.GetDailyUpgradeEntity();
         if (dailyUpgradeEntity != null)
         {
             mult *= dailyUpgradeEntity.dailyUpgrade.isActive && dailyUpgradeEntity.hasPeriodDecrease ? dailyUpgradeEntity.periodDecrease.value : 1;
         }
 
-        var value = (float)mult;
-        return value;
+        return (float)mult;
     }
     
     /// <summary>
@@ -304,10 +298,10 @@ public static class AttractionUtils
         GameEntity global = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
 
-        GameEntity global_p = gameContext.GetGroup(GameMatcher
+        GameEntity permanentGlobal = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence, GameMatcher.Permanent)).GetEntities()[0];
 
-        var mult = global.incomeIncrease.value + global_p.incomeIncrease.value + 1;
+        var mult = global.incomeIncrease.value + permanentGlobal.incomeIncrease.value + 1;
         var dailyUpgradeEntity = UpgradeUtils.GetDailyUpgradeEntity();
         if (dailyUpgradeEntity != null)
         {
@@ -328,15 +322,13 @@ public static class AttractionUtils
     public static double GetPurchaseCost(string id)
     {
         var configEntity = ConfigManager.GetConfigEntity(id);
-        var value = configEntity.purchaseCost.value;
-        return value;
+        return configEntity.purchaseCost.value;
     }
     
     public static double GetAutomateCost(string id)
     {
         var configEntity = ConfigManager.GetConfigEntity(id);
-        var value = configEntity.automateCost.value;
-        return value;
+        return configEntity.automateCost.value;
     }
 
     public static float GetClickBoost()
@@ -345,10 +337,10 @@ public static class AttractionUtils
         GameEntity global = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
 
-        GameEntity global_p = gameContext.GetGroup(GameMatcher
+        GameEntity permanentGlobal = gameContext.GetGroup(GameMatcher
             .AllOf(GameMatcher.GlobalUpgradePersistence, GameMatcher.Permanent)).GetEntities()[0];
 
-        var mult = 1 + global.energyIncrease.value + global_p.energyIncrease.value;
+        var mult = 1 + global.energyIncrease.value + permanentGlobal.energyIncrease.value;
         var dailyUpgradeEntity = UpgradeUtils.GetDailyUpgradeEntity();
         if (dailyUpgradeEntity != null)
         {

@@ -33,16 +33,12 @@ public class CalculateGlobalUpgradeSystem : ReactiveSystem<GameEntity> {
                 // Period decreases multiply, so two upgrades of 0.9 give 0.81; the challenge
                 // receives the inverse as a speed multiplier.
                 persistentEntity.periodDecrease.value *= submittedEntity.periodDecrease.value;
-                var sharedGame = Contexts.sharedInstance.game;
-                var entity = sharedGame.CreateEntity();
-                entity.AddChallengeCommand("reach_time_multiplier", 1 / AttractionUtils.GetGlobalPeriodBoostValue());
+                Contexts.sharedInstance.game.CreateEntity().AddChallengeCommand("reach_time_multiplier", 1 / AttractionUtils.GetGlobalPeriodBoostValue());
             }
 
             if (submittedEntity.hasIncomeIncrease) {
                 persistentEntity.incomeIncrease.value += submittedEntity.incomeIncrease.value;
-                var sharedGame = Contexts.sharedInstance.game;
-                var entity = sharedGame.CreateEntity();
-                entity.AddChallengeCommand("reach_income_multiplier", AttractionUtils.GetGlobalIncomeBoostValue());
+                Contexts.sharedInstance.game.CreateEntity().AddChallengeCommand("reach_income_multiplier", AttractionUtils.GetGlobalIncomeBoostValue());
             }
 
             if (submittedEntity.hasRideIncomeIncrease) {

@@ -22,7 +22,6 @@ public class CollectCurrencySystem : IInitializeSystem, IExecuteSystem {
 
         foreach (GameEntity collectEntity in collectEntities) {
             Dictionary<string, Currency> currencies = collectEntity.currencyStorage.currencies;
-            GameEntity playerEntity = context.playerEntity;
 
             foreach (KeyValuePair<string, Currency> item in currencies) {
                 PlayerUtils.EarnCurrency(item.Key, item.Value.value);

@@ -28,10 +28,10 @@ public class CompleteChallengeSystem : ReactiveSystem<GameEntity> {
             var notification = gameContext.CreateEntity();
             notification.AddIngameNotification("Challenge Completed!", "Icons@Diamonds.png", "Earned " + CurrencyUtils.Minify(entity.challengeDiamondReward.value) + " diamonds", 3.0f, null);
 
-            var newSession = gameContext.CreateEntity();
-            newSession.AddTime(0.0f);
+            var nextChallengeEntity = gameContext.CreateEntity();
+            nextChallengeEntity.AddTime(0.0f);
             // Schedules the next challenge after 86400 seconds, one day.
-            newSession.AddNewChallenge(86400.0f);
+            nextChallengeEntity.AddNewChallenge(86400.0f);
 
             string challengeId = entity.id.value;
 

@@ -8,27 +8,27 @@ public class Currency {
     /// </summary>
     public double value;
 
-    public Currency(double i) {
-        Set(i);
+    public Currency(double amount) {
+        Set(amount);
     }
 
-    public void Set(double i) {
-        value = i;
+    public void Set(double amount) {
+        value = amount;
     }
 
-    public void Add(double v) {
-        value += v;
+    public void Add(double amount) {
+        value += amount;
     }
 
     /// <summary>
     /// Spend itself does not check, so callers must call this first or the value goes negative.
     /// </summary>
-    public bool CanSpend(double d) {
-        return value >= d;
+    public bool CanSpend(double amount) {
+        return value >= amount;
     }
 
-    public void Spend(double d) {
-        value -= d;
+    public void Spend(double amount) {
+        value -= amount;
     }
 
     public override string ToString() {
@@ -64,9 +64,8 @@ public class Currency {
     /// Every double converts to a new instance, so plain numbers work wherever a Currency is
     /// expected.
     /// </summary>
-    public static implicit operator Currency(double d) {
-        Currency currency = new Currency(d);
-        return currency;
+    public static implicit operator Currency(double amount) {
+        return new Currency(amount);
     }
     #endregion //Operators
 }

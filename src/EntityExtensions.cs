@@ -32,24 +32,22 @@ public static class EntityExtensions {
         return list;
     }
 
-    public static int GetComponentIndex<TEntity>(this IContext<TEntity> context, string id) where TEntity : class, IEntity {
+    public static int GetComponentIndex<TEntity>(this IContext<TEntity> context, string componentName) where TEntity : class, IEntity {
         ContextInfo info = context.contextInfo;
         for (int i = 0; i < info.componentNames.Length; i++) {
-            if (info.componentNames[i].Equals(id))
+            if (info.componentNames[i].Equals(componentName))
                 return i;
         }
         // A saved name missing from the context throws, so renaming a component breaks older
         // saves.
-        throw new System.Exception(string.Format("Couldn't be found {0}Component!", id));
+        throw new System.Exception(string.Format("Couldn't be found {0}Component!", componentName));
     }
 
     public static IComponent DeserializeComponent<TEntity>(this IContext<TEntity> context, int index, object data) where TEntity : class, IEntity {
         ContextInfo info = context.contextInfo;
         // The data is turned back into a string and parsed again as the component type at that
         // index.
-        IComponent component = (IComponent)JsonConvert.DeserializeObject(data.ToString(), info.componentTypes[index]);
-
-        return component;
+        return (IComponent)JsonConvert.DeserializeObject(data.ToString(), info.componentTypes[index]);
     }
 
     public static TEntity DeserializeEntity<TEntity>(this IContext<TEntity> context, Dictionary<string, object> dict) where TEntity : class, IEntity {

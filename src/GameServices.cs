@@ -94,12 +94,11 @@ public static class GameServices
     {
         // Sets up one banner placement and one interstitial placement. Test mode comes from
         // MoPubAdConfig.
-        IAdvertising adService = new MoPubAdapter(MoPubAdConfig.IDs,
-                                                  "BANNER", true,
-                                                  new[] {
-                                                      "INTERSTITIAL"
-                                                  }, null, MoPubAdConfig.TestMode, null);
-        return adService;
+        return new MoPubAdapter(MoPubAdConfig.IDs,
+                                "BANNER", true,
+                                new[] {
+                                    "INTERSTITIAL"
+                                }, null, MoPubAdConfig.TestMode, null);
     }
 
     static IStore InitStoreProvider()

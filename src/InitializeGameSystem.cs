@@ -268,14 +268,14 @@ public class InitializeGameSystem : IInitializeSystem
         var slotConfigGroup = Contexts.sharedInstance.config.GetGroup(ConfigMatcher.Slot);
         foreach (var configEntity in slotConfigGroup)
         {
-            var pointEntity = context.CreateEntity();
-            pointEntity.AddId(configEntity.id.value);
-            pointEntity.isSlot = true;
-            pointEntity.AddPrefab("Prefabs/Slot");
-            pointEntity.AddPosition(configEntity.position.value);
-            pointEntity.isLocked = true;
+            var slotEntity = context.CreateEntity();
+            slotEntity.AddId(configEntity.id.value);
+            slotEntity.isSlot = true;
+            slotEntity.AddPrefab("Prefabs/Slot");
+            slotEntity.AddPosition(configEntity.position.value);
+            slotEntity.isLocked = true;
             if (!configEntity.hasSlotCost)
-                pointEntity.isAvailable = true;
+                slotEntity.isAvailable = true;
         }
     }
 }

@@ -35,11 +35,11 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
 
     protected override void Execute(List<GameEntity> entities)
     {
-        foreach (GameEntity p in entities)
+        foreach (GameEntity playerEntity in entities)
         {
             //Time passed in seconds
-            float passedTime = CalculateOfflineTimeForRides(p.offlineTime.value);
-            AddOfflineTimeToBoosters(p.offlineTime.value);
+            float passedTime = CalculateOfflineTimeForRides(playerEntity.offlineTime.value);
+            AddOfflineTimeToBoosters(playerEntity.offlineTime.value);
 
             foreach (GameEntity attraction in attractionGroup)
             {
@@ -49,7 +49,6 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
             // added time.
             oldAmount = PlayerUtils.GetCurrency("gold").value;
 
-            var playerEntity = p;
             Util.CallFrameDelayed(2, () =>
             {
                 CalculateOfflineGain(playerEntity);
@@ -84,13 +83,13 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
     /// Converts offline seconds into production-weighted seconds over configured brackets. Example:
     /// timeElapsed {60, 300}, production {1, 0.5}, 200 s gives 60*1 + 140*0.5 = 130.
     /// </summary>
-    public static float CalculateOfflineTimeForRides(double val)
+    public static float CalculateOfflineTimeForRides(double offlineSeconds)
     {
-        Debug.Log("Passed time: " + val);
+        Debug.Log("Passed time: " + offlineSeconds);
 
-        if (val < 0)
+        if (offlineSeconds < 0)
         {
-            val = 0;
+            offlineSeconds = 0;
         }
         float finalResults = 0;
         var gameContext = Contexts.sharedInstance.game;
@@ -117,10 +116,10 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
             //get a value between configured amounts
             var timeBetweenConfig = i == 0 ? offlineConfig.timeElapsed[i] : offlineConfig.timeElapsed[i] - offlineConfig.timeElapsed[i - 1];
             //just to check if current time is larger than config amount
-            var lowerTimeAmount = val > timeBetweenConfig ? timeBetweenConfig : (float)val;
+            var lowerTimeAmount = offlineSeconds > timeBetweenConfig ? timeBetweenConfig : (float)offlineSeconds;
 
             finalResults += lowerTimeAmount * offlineConfig.production[i];
-            val = Mathf.Clamp((float)val - timeBetweenConfig, 0, float.MaxValue);
+            offlineSeconds = Mathf.Clamp((float)offlineSeconds - timeBetweenConfig, 0, float.MaxValue);
 
             //Deduct passed time from the running timers
             if (timeSpentVisRush > 0)
@@ -141,7 +140,7 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
 
             // Stops once all offline time is used; brackets past the last config entry are never
             // reached.
-            if (Mathf.Approximately((float)val, 0))
+            if (Mathf.Approximately((float)offlineSeconds, 0))
             {
                 break;
             }
@@ -176,30 +175,30 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
     /// Runs every active timer down by the offline seconds, clamping at 0 so that none goes
     /// negative.
     /// </summary>
-    public static void AddOfflineTimeToBoosters(float val)
+    public static void AddOfflineTimeToBoosters(float offlineSeconds)
     {
-        if (val < 0)
+        if (offlineSeconds < 0)
         {
-            val = 0;
+            offlineSeconds = 0;
         }
 
         var gameContext = Contexts.sharedInstance.game;
         //BoostPowerup
         if (gameContext.hasBoostPowerup)
         {
-            gameContext.boostPowerup.timer = Mathf.Clamp(gameContext.boostPowerup.timer - (float)val, 0, float.MaxValue);
+            gameContext.boostPowerup.timer = Mathf.Clamp(gameContext.boostPowerup.timer - offlineSeconds, 0, float.MaxValue);
         }
 
         //VisitorRush
         if (gameContext.hasVisitorRush)
         {
-            gameContext.visitorRush.timer = Mathf.Clamp(gameContext.visitorRush.timer - (float)val, 0, float.MaxValue);
+            gameContext.visitorRush.timer = Mathf.Clamp(gameContext.visitorRush.timer - offlineSeconds, 0, float.MaxValue);
         }
 
         //BoosterPacks
         if (gameContext.hasBoosterPacks)
         {
-            gameContext.boosterPacks.activePackTimer = Mathf.Clamp(gameContext.boosterPacks.activePackTimer - (float)val, 0, float.MaxValue);
+            gameContext.boosterPacks.activePackTimer = Mathf.Clamp(gameContext.boosterPacks.activePackTimer - offlineSeconds, 0, float.MaxValue);
         }
 
         //FastForward
@@ -208,7 +207,7 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
             // The fast forward cooldown is only reduced while it is still positive.
             if (gameContext.fastForward.cooldown > 0)
             {
-                gameContext.fastForward.cooldown = Mathf.Clamp(gameContext.fastForward.cooldown - (float)val, 0, float.MaxValue);
+                gameContext.fastForward.cooldown = Mathf.Clamp(gameContext.fastForward.cooldown - offlineSeconds, 0, float.MaxValue);
             }
         }
 
@@ -219,7 +218,7 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
             {
                 if (gameContext.playerEntity.prestige.timer > 0)
                 {
-                    gameContext.playerEntity.prestige.timer = Mathf.Clamp(gameContext.playerEntity.prestige.timer - (float)val, 0, float.MaxValue);
+                    gameContext.playerEntity.prestige.timer = Mathf.Clamp(gameContext.playerEntity.prestige.timer - offlineSeconds, 0, float.MaxValue);
                 }
             }
         }
@@ -228,7 +227,7 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
         var newChallengeEntities = gameContext.GetGroup(GameMatcher.NewChallenge).GetEntities();
         foreach (GameEntity newChallengeEntity in newChallengeEntities)
         {
-            newChallengeEntity.newChallenge.timer = Mathf.Clamp(newChallengeEntity.newChallenge.timer - (float)val, 0, float.MaxValue);
+            newChallengeEntity.newChallenge.timer = Mathf.Clamp(newChallengeEntity.newChallenge.timer - offlineSeconds, 0, float.MaxValue);
         }
 
         //DailyUpgrade
@@ -236,7 +235,7 @@ public class OfflineGainSystem : ReactiveSystem<GameEntity>
         foreach (GameEntity dailyUpgradeEntity in dailyUpgradeEntities)
         {
             if (dailyUpgradeEntity.dailyUpgrade.isActive)
-                dailyUpgradeEntity.dailyUpgrade.timer = Mathf.Clamp(dailyUpgradeEntity.dailyUpgrade.timer - (float)val, 0, float.MaxValue);
+                dailyUpgradeEntity.dailyUpgrade.timer = Mathf.Clamp(dailyUpgradeEntity.dailyUpgrade.timer - offlineSeconds, 0, float.MaxValue);
         }
     }
 }

@@ -56,8 +56,8 @@ public static class PerkUtils
             }
             case "diamond_pack":
             {
-                var rate = float.Parse(config.perk.value, CultureInfo.InvariantCulture);
-                PlayerUtils.EarnCurrency("diamond", rate);
+                var amount = float.Parse(config.perk.value, CultureInfo.InvariantCulture);
+                PlayerUtils.EarnCurrency("diamond", amount);
                 break;
             }
             case "gold":
@@ -105,14 +105,14 @@ public static class PerkUtils
     
     public static PerkData GetRandomPrestigePerk(PerkData previousPerk = null)
     {
-        var tierId = GetRandomPrestigePerkTier();
-        var perkId = GetRandomPrestigePerkFromTier(tierId);
+        var tierIndex = GetRandomPrestigePerkTier();
+        var perkId = GetRandomPrestigePerkFromTier(tierIndex);
         // Rerolls until the perk differs from the previous one, drawing the tier again each time so
         // that a tier with one valid perk can't hold the loop.
         while (previousPerk != null && perkId.Equals(previousPerk.id))
         {
-            tierId = GetRandomPrestigePerkTier();
-            perkId = GetRandomPrestigePerkFromTier(tierId);
+            tierIndex = GetRandomPrestigePerkTier();
+            perkId = GetRandomPrestigePerkFromTier(tierIndex);
         }
         var perk = new PerkData();
         perk.id = perkId;
@@ -160,13 +160,13 @@ public static class PerkUtils
         return System.Math.Min(index, chances.Length - 1);
     }
 
-    public static string GetRandomPrestigePerkFromTier(int tierId)
+    public static string GetRandomPrestigePerkFromTier(int tierIndex)
     {
         var gameContext = Contexts.sharedInstance.game;
         var configContext = Contexts.sharedInstance.config;
         var configGroup = configContext.GetGroup(ConfigMatcher.PerkTier);
         var configEntities = configGroup.GetEntities();
-        var tierConfig = configEntities[tierId];
+        var tierConfig = configEntities[tierIndex];
         
         // Raises every perk's chance by its delta, so perks not picked become more likely over
         // time.
@@ -194,12 +194,12 @@ public static class PerkUtils
         // valid, Last() throws.
         var perkId = validPerkIds.Last();
 
-        var index = 0;
+        var cumulativeChance = 0;
         foreach (var perk in validPerkIds)
         {
             var chance = gameContext.perkGenerator.chances[perk];
-            index += chance;
-            if (index > rnd)
+            cumulativeChance += chance;
+            if (cumulativeChance > rnd)
             {
                 perkId = perk;
                 break;
@@ -251,22 +251,21 @@ public static class PerkUtils
         var list = Contexts.sharedInstance.config.GetGroup(ConfigMatcher.SlotCost).GetEntities();
         var slots = Contexts.sharedInstance.game.GetGroup(GameMatcher.Slot).GetEntities();
 
-        var index = 0;
+        var unlockedCount = 0;
         // Marks up to amount slots as available, in group order. Only slots that have a SlotCost
         // config and are not yet available are counted.
         foreach (var slot in slots)
         {
-            if (index >= amount)
+            if (unlockedCount >= amount)
             {
                 break;
             }
             if (list.Any(e => e.id.value == slot.id.value && e.hasSlotCost))
             {
-                var s = slot;
-                if (!s.isAvailable)
+                if (!slot.isAvailable)
                 {
-                    s.isAvailable = true;
-                    index++;
+                    slot.isAvailable = true;
+                    unlockedCount++;
                 }
             }
         }

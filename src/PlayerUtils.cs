@@ -104,8 +104,8 @@ public static class PlayerUtils
             {
                 // Uses the first non-permanent global upgrade config entry; with none configured,
                 // this step never fires.
-                var configEntities1 = Contexts.sharedInstance.config.GetGroup(ConfigMatcher.AllOf(ConfigMatcher.GlobalUpgrade).NoneOf(ConfigMatcher.Permanent)).GetEntities();
-                if (configEntities1.Length > 0 && dict[type].value > configEntities1[0].upgradeCost.value)
+                var goldUpgradeConfigs = Contexts.sharedInstance.config.GetGroup(ConfigMatcher.AllOf(ConfigMatcher.GlobalUpgrade).NoneOf(ConfigMatcher.Permanent)).GetEntities();
+                if (goldUpgradeConfigs.Length > 0 && dict[type].value > goldUpgradeConfigs[0].upgradeCost.value)
                 {
                     // Held back while any popup is open and tried again on a later earn.
                     if (Main.Instance.menuManager.GetPresentingPopup() == null)
@@ -194,14 +194,14 @@ public static class PlayerUtils
     {
         var pool = Contexts.sharedInstance.game;
         // Throws if no non-permanent persistence entity exists.
-        var persitenceEntity = pool.GetGroup(GameMatcher.AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
-        persitenceEntity.ReplaceGlobalUpgradePersistence(new Dictionary<string, int>(), -1, 0);
-        persitenceEntity.ReplaceEnergyIncrease(0);
-        persitenceEntity.ReplacePeriodDecrease(1);
-        persitenceEntity.ReplaceIncomeIncrease(0);
-        persitenceEntity.ReplaceRideIncomeIncreaseDictionary(new Dictionary<string, double>());
-        var unpersistentEntites = pool.GetGroup(GameMatcher.AllOf(GameMatcher.GlobalUpgrade).NoneOf(GameMatcher.Permanent)).GetEntities();
-        foreach (var item in unpersistentEntites)
+        var persistenceEntity = pool.GetGroup(GameMatcher.AllOf(GameMatcher.GlobalUpgradePersistence).NoneOf(GameMatcher.Permanent)).GetEntities()[0];
+        persistenceEntity.ReplaceGlobalUpgradePersistence(new Dictionary<string, int>(), -1, 0);
+        persistenceEntity.ReplaceEnergyIncrease(0);
+        persistenceEntity.ReplacePeriodDecrease(1);
+        persistenceEntity.ReplaceIncomeIncrease(0);
+        persistenceEntity.ReplaceRideIncomeIncreaseDictionary(new Dictionary<string, double>());
+        var nonPermanentUpgrades = pool.GetGroup(GameMatcher.AllOf(GameMatcher.GlobalUpgrade).NoneOf(GameMatcher.Permanent)).GetEntities();
+        foreach (var item in nonPermanentUpgrades)
         {
             item.isDestroy = true;
         }
@@ -244,29 +244,29 @@ public static class PlayerUtils
         return amount;
     }
 
-    public static void AddOfflineTime(float val)
+    public static void AddOfflineTime(float seconds)
     {
         GameEntity player = Contexts.sharedInstance.game.playerEntity;
         if (player.hasOfflineTime)
         {
-            player.ReplaceOfflineTime(val);
+            player.ReplaceOfflineTime(seconds);
         }
         else
         {
-            player.AddOfflineTime(val);
+            player.AddOfflineTime(seconds);
         }
     }
 
     /// <summary>
     /// Extends a running rush timer; otherwise starts one with the fixed values 2 and 7200,
-    /// ignoring val.
+    /// ignoring seconds.
     /// </summary>
-    public static void AddVisitorRushDuration(float val)
+    public static void AddVisitorRushDuration(float seconds)
     {
         var pool = Contexts.sharedInstance.game;
         if (pool.hasVisitorRush)
         {
-            pool.visitorRush.timer += val;
+            pool.visitorRush.timer += seconds;
         }
         else
         {
@@ -280,22 +280,22 @@ public static class PlayerUtils
     }
 
     /// <summary>
-    /// Uses up one stored boost. A running boost is extended by val seconds, while a new one
+    /// Uses up one stored boost. A running boost is extended by the given seconds, while a new one
     /// takes its multiplier and duration from config.
     /// </summary>
-    public static void ActivateBoostPowerup(float val)
+    public static void ActivateBoostPowerup(float seconds)
     {
         var context = Contexts.sharedInstance.game;
         context.activateBoostPowerup.value -= 1;
         if (context.hasBoostPowerup)
         {
-            context.boostPowerup.timer += val;
+            context.boostPowerup.timer += seconds;
         }
         else
         {
-            var configEntities = ConfigManager.GetConfigEntity("boostPowerup");
+            var config = ConfigManager.GetConfigEntity("boostPowerup");
             var entity = context.CreateEntity();
-            entity.AddBoostPowerup(configEntities.powerUpConfig.multiplier, configEntities.powerUpConfig.duration);
+            entity.AddBoostPowerup(config.powerUpConfig.multiplier, config.powerUpConfig.duration);
             entity.AddTime(0);
         }
 
@@ -307,11 +307,11 @@ public static class PlayerUtils
     /// </summary>
     public static void ActivateFastForward()
     {
-        var configEntities = ConfigManager.GetConfigEntity("fastForward");
+        var config = ConfigManager.GetConfigEntity("fastForward");
         var context = Contexts.sharedInstance.game;
         context.activateFastForward.value--;
         var entity = context.CreateEntity();
-        entity.AddFastForward(configEntities.powerUpConfig.multiplier, 0, configEntities.powerUpConfig.duration);
+        entity.AddFastForward(config.powerUpConfig.multiplier, 0, config.powerUpConfig.duration);
         entity.AddTime(0);
     }
 
@@ -328,10 +328,10 @@ public static class PlayerUtils
             while (true)
             {
                 // XP still needed to reach the next level.
-                int tnl = GetRequiredXpForLevel(player.level.value + 1) - player.level.xp;
+                int xpToNextLevel = GetRequiredXpForLevel(player.level.value + 1) - player.level.xp;
                 // The XP fits within this level: add it all, then level up only if it lands
                 // exactly on the threshold.
-                if (tnl >= xp)
+                if (xpToNextLevel >= xp)
                 {
 
                     player.level.xp += xp;
@@ -353,8 +353,8 @@ public static class PlayerUtils
                 else
                 {
                     // Take just enough XP to fill this level, then loop again with the rest.
-                    xp -= tnl;
-                    player.level.xp += tnl;
+                    xp -= xpToNextLevel;
+                    player.level.xp += xpToNextLevel;
                     if (player.level.xp >= GetRequiredXpForLevel(player.level.value + 1))
                     {
                         player.level.value++;
@@ -399,8 +399,7 @@ public static class PlayerUtils
         {
             level = levelConfig.xpStopLevel;
         }
-        int xpReq = (Mathf.RoundToInt(levelConfig.baseXp * Mathf.Pow(levelConfig.xpModifier, level - 2) + ((level - 2) * levelConfig.xpSum)));
-        return xpReq;
+        return Mathf.RoundToInt(levelConfig.baseXp * Mathf.Pow(levelConfig.xpModifier, level - 2) + ((level - 2) * levelConfig.xpSum));
     }
 
     /// <summary>
@@ -417,7 +416,6 @@ public static class PlayerUtils
         {
             level = levelConfig.diamondStopLevel;
         }
-        double diamBonus = levelConfig.baseDiamond * Mathf.Pow(levelConfig.diamondModifier, (level - 2)) + ((level - 2) * levelConfig.diamondSum);
-        return diamBonus;
+        return levelConfig.baseDiamond * Mathf.Pow(levelConfig.diamondModifier, (level - 2)) + ((level - 2) * levelConfig.diamondSum);
     }
 }

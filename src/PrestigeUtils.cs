@@ -64,9 +64,9 @@ using UnityEngine;
         }
 
         /// <summary>
-        /// m multiplies the clamped income and period levels of every slot; the result is
-        /// (log_base(m) * lifetime gold)^mod. A level of 0 makes m 0, and its log is negative
-        /// infinity.
+        /// levelProduct multiplies the clamped income and period levels of every slot; the result
+        /// is (log_base(levelProduct) * lifetimeGold)^mod. A level of 0 makes levelProduct 0, and
+        /// its log is negative infinity.
         /// </summary>
         public static double GetDiamondAmount()
         {
@@ -74,13 +74,13 @@ using UnityEngine;
 
             var context = Contexts.sharedInstance.game;
             var slotEntities = context.GetGroup(GameMatcher.AllOf(GameMatcher.SlotItem, GameMatcher.GenerateCurrency));
-            double m = 1;
+            double levelProduct = 1;
             foreach (var entity in slotEntities.GetEntities())
             {
-                m *= Mathf.Clamp(entity.incomeLevel.value, 0, prestigeConfig.incomeMax) * Mathf.Clamp(entity.periodLevel.value, 0, prestigeConfig.periodMax);
+                levelProduct *= Mathf.Clamp(entity.incomeLevel.value, 0, prestigeConfig.incomeMax) * Mathf.Clamp(entity.periodLevel.value, 0, prestigeConfig.periodMax);
             }
-            double g = context.playerEntity.prestige.goldAmount;
-            return Math.Pow(Math.Log(m, prestigeConfig.log) * g, prestigeConfig.mod);
+            double lifetimeGold = context.playerEntity.prestige.goldAmount;
+            return Math.Pow(Math.Log(levelProduct, prestigeConfig.log) * lifetimeGold, prestigeConfig.mod);
         }
 
         public static double GetGoldBoostAmount()
@@ -98,8 +98,7 @@ using UnityEngine;
         {
             var prestigeConfig = ConfigManager.GetConfigEntity("prestige_cfg").prestigeConfig;
 
-            int level = Contexts.sharedInstance.game.playerEntity.prestige.count;
-            double req = GGMath.Clamp(prestigeConfig.reqStart * Math.Pow(prestigeConfig.reqMod, level), prestigeConfig.reqStart, prestigeConfig.reqEnd);
-            return req;
+            int prestigeCount = Contexts.sharedInstance.game.playerEntity.prestige.count;
+            return GGMath.Clamp(prestigeConfig.reqStart * Math.Pow(prestigeConfig.reqMod, prestigeCount), prestigeConfig.reqStart, prestigeConfig.reqEnd);
         }
     }

@@ -39,10 +39,10 @@ public class RideUpgradeSystem : IInitializeSystem, IExecuteSystem, ITearDownSys
                 // and the ride id.
                 challengeEntity.AddChallengeCommand("income_upgrade_" + rideEntity.id.value, rideEntity.incomeLevel.value);
 
-                float incomeBoost = AttractionUtils.GetIncomeUpgradeBoostRatio(rideEntity.incomeLevel.value);
+                float incomeBoostRatio = AttractionUtils.GetIncomeUpgradeBoostRatio(rideEntity.incomeLevel.value);
                 // A boost ratio of zero marks a milestone level; only then XP, animation and
                 // notification happen.
-                if (Mathf.Approximately(incomeBoost, 0))
+                if (Mathf.Approximately(incomeBoostRatio, 0))
                 {
                     LevelConfigComponent lc = Contexts.sharedInstance.config.levelConfig;
                     PlayerUtils.AddXp(lc.rideIncomeLevelUpXp);
@@ -75,8 +75,8 @@ public class RideUpgradeSystem : IInitializeSystem, IExecuteSystem, ITearDownSys
                 rideEntity.periodLevel.value++;
                 rideEntity.period.value = AttractionUtils.GetPeriodOfEntity(rideEntity);
 
-                float periodBoost = AttractionUtils.GetPeriodUpgradeBoostRatio(rideEntity.periodLevel.value);
-                if (Mathf.Approximately(periodBoost, 0))
+                float periodBoostRatio = AttractionUtils.GetPeriodUpgradeBoostRatio(rideEntity.periodLevel.value);
+                if (Mathf.Approximately(periodBoostRatio, 0))
                 {
                     LevelConfigComponent lc = Contexts.sharedInstance.config.levelConfig;
                     PlayerUtils.AddXp(lc.ridePeriodLevelUpXp);
